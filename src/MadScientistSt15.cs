@@ -1,0 +1,46 @@
+using System;
+using Kitae;
+using Kitae.Mathematics;
+
+namespace Damage
+{
+    public class MadScientistSt15 : BaseWorldScene
+    {
+        ElapsedTimer playTimer = new ElapsedTimer(true, 1);
+        bool light = false;
+
+        public override void Load()
+        {
+            base.Load();
+        }
+
+        public override void Start()
+        {
+            base.Start();
+        }
+
+        public override void Stop()
+        {
+            base.Stop();
+        }
+
+        public override void Update(Kitae.UpdateState state)
+        {
+            base.Update(state);
+
+            playTimer.Update(state.GameTime);
+
+            if (playTimer.Enabled && playTimer.IntervalReached)
+            {
+                playTimer.Interval = Random.Next(100, 2000);
+                playTimer.Reset();
+                // Shows the current flag before flipping it, so the first toggle hides the overlay
+                // because the flag starts false.
+                Layers["Foreground"].Actors["LightMap"].TileMapActor.Visible = light;
+                light = !light;
+
+            }
+        }
+
+    }
+}
