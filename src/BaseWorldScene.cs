@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Kitae;
-using Kitae.Mathematics;
 using Kitae.Graphics;
 using Kitae.Graphics.Tiles;
 using Kitae.Content;

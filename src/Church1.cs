@@ -1,5 +1,4 @@
 using Kitae;
-using Kitae.Mathematics;
 using Kitae.Graphics;
 using Kitae.Graphics.Tiles;
 using Kitae.Content;

@@ -97,6 +97,8 @@ namespace Damage
 		MashDrug = 31,
 		StillDrug = 32,
 		DrinkDrug = 33,
+		ClearingJam = 34,
+		EmptyClip = 35,
 	}
 
 	/// <summary>

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Kitae.Collisions;
-using Kitae.Mathematics;
 using Kitae.Animations;
 using System.Management;
 using Kitae.Transitions;

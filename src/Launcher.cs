@@ -21,7 +21,7 @@ namespace Damage
 
         public string SettingsPath
         {
-            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DamageEpisode1\\LauncherSettings.xml"); }
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DamageEpisode1", "LauncherSettings.xml"); }
         }
 
         /// <summary>

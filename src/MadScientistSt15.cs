@@ -1,6 +1,5 @@
 using System;
 using Kitae;
-using Kitae.Mathematics;
 
 namespace Damage
 {
@@ -32,7 +31,7 @@ namespace Damage
 
             if (playTimer.Enabled && playTimer.IntervalReached)
             {
-                playTimer.Interval = Random.Next(100, 2000);
+                playTimer.Interval = Mathematics.Random.Next(100, 2000);
                 playTimer.Reset();
                 // Shows the current flag before flipping it, so the first toggle hides the overlay
                 // because the flag starts false.

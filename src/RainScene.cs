@@ -1,6 +1,5 @@
 using System;
 using Kitae;
-using Kitae.Mathematics;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;

@@ -121,7 +121,7 @@ namespace Damage
         }
 
         /// <summary>Use this to determine if we can spawn a new victim yet. Returns true if it's time</summary>
-        public bool TimeToGetVictim(Kitae.UpdateState state)
+        public bool TimeToGetVictim(Kitae.UpdateState state = null)
         {
             // Once WaveIn reaches 2, no victim is handed out at all.
             if (this.WaveIn == 2)
