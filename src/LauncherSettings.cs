@@ -9,7 +9,7 @@ namespace Damage
     {
         private string memberStartLocation;
         private string memberIdName;
-        private string memberNick;
+        private string memberNick = "";
         private int memberSerial;
 
         public int Width
