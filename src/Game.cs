@@ -1283,6 +1283,7 @@ namespace Damage
             }
 
             Kitae.Module coreMod = base.Modules.Load("DamageCore", false, false, false, true);
+            base.Modules.Load("MikeCore", false, false, false, true);
             base.Modules.ReferenceAll(true);
 
             BaseWorldScene startScene;
@@ -1302,6 +1303,8 @@ namespace Damage
             base.ResetElapsedTime();
             startScene.FadeIn(InterpolationMethod.Linear, new TimeSpan(0, 0, 0, 0, 500));
 
+            coreMod.Scenes["HudTicker"].Activate();
+            coreMod.Scenes["HudCounter"].Activate();
             coreMod.Scenes["HudTicker"].FadeIn(InterpolationMethod.Linear, new TimeSpan(0, 0, 0, 0, 500));
             coreMod.Scenes["HudCounter"].FadeIn(InterpolationMethod.Linear, new TimeSpan(0, 0, 0, 0, 500));
 
