@@ -886,6 +886,17 @@ namespace Damage
 
                 game.ParseAttributeScript(this.Attributes, "Initialize", null, Point.Zero, null);
             }
+
+            // A raining scene turns the rain and its sound on; any other scene turns them off.
+            rain.Layers["Rain"].Actors["Rain"].Enabled = isRaining;
+            if (isRaining)
+            {
+                rain.rainSoundInstance.Play();
+            }
+            else
+            {
+                rain.rainSoundInstance.Stop();
+            }
         }
 
         /// <summary>

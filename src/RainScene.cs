@@ -431,6 +431,22 @@ namespace Damage
             {
                 CloseMikeBalloon(false);
             }
+            // Thunder follows a lightning and sets up the next one. It is checked before the
+            // lightning, so a flash is shown for at least one frame.
+            if (thunderTimer.Enabled && thunderTimer.IntervalReached)
+            {
+                thunderTimer.Stop();
+                lightning.Visible = false;
+                thunderSound.Play();
+                ResetLightningTimer();
+            }
+            // Lightning comes only while the rain is on.
+            if (lightningTimer.Enabled && lightningTimer.IntervalReached && Layers["Rain"].Actors["Rain"].Enabled)
+            {
+                lightningTimer.Stop();
+                lightning.Visible = true;
+                thunderTimer.Start();
+            }
         }
         
     }
