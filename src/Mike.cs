@@ -52,7 +52,6 @@ namespace Damage
         internal bool gameOver;
 
         private PlayerIndex pad;
-        private List<Buttons> padHeld = new List<Buttons>();
         private Point lastTile;
         private ElapsedTimer pumpTimer = new ElapsedTimer(true, 500);
         private ElapsedTimer reloadTimer = new ElapsedTimer(true, 1000);
@@ -255,15 +254,6 @@ namespace Damage
                     this.UpdateInput(state, set, map, tile);
                 }
             }
-
-            this.padHeld.Clear();
-            foreach (Buttons button in Enum.GetValues(typeof(Buttons)))
-            {
-                if (this.Pad.IsButtonDown(button))
-                {
-                    this.padHeld.Add(button);
-                }
-            }
         }
 
         /// <summary>
@@ -314,7 +304,7 @@ namespace Damage
             }
 
             Item chosen = null;
-            int step = this.PadPressed(Buttons.RightShoulder) ? 1 : (this.PadPressed(Buttons.LeftShoulder) ? -1 : 0);
+            int step = this.Pad.IsButtonPressed(Buttons.RightShoulder) ? 1 : (this.Pad.IsButtonPressed(Buttons.LeftShoulder) ? -1 : 0);
             int index = this.HeldItems.IndexOf(this.current);
             for (int i = 1; step != 0 && i < this.HeldItems.Count && chosen == null; i++)
             {
@@ -458,11 +448,11 @@ namespace Damage
                     buy = true;
                 }
             }
-            if (this.PadPressed(Buttons.DPadUp) && this.monitorch > 1)
+            if (this.Pad.IsButtonPressed(Buttons.DPadUp) && this.monitorch > 1)
             {
                 this.monitorch--;
             }
-            if (this.PadPressed(Buttons.DPadDown) && this.monitorch < 5)
+            if (this.Pad.IsButtonPressed(Buttons.DPadDown) && this.monitorch < 5)
             {
                 this.monitorch++;
             }
@@ -512,15 +502,7 @@ namespace Damage
 
         private bool Pressed(Keys key, Buttons button)
         {
-            return this.DamageGame.Keyboard.IsKeyPressed(key) || this.PadPressed(button);
-        }
-
-        /// <summary>
-        /// True on the frame the pad button goes down.
-        /// </summary>
-        private bool PadPressed(Buttons button)
-        {
-            return this.Pad.IsButtonDown(button) && !this.padHeld.Contains(button);
+            return this.DamageGame.Keyboard.IsKeyPressed(key) || this.Pad.IsButtonPressed(button);
         }
     }
 }

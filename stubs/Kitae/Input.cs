@@ -7,44 +7,67 @@ using Microsoft.Xna.Framework.Input;
 namespace Kitae
 {
     /// <summary>
-    /// There is no window: the caller sets which keys are down. A key that goes down is "pressed"
-    /// until the end of the next frame's update, or until FlushInput.
+    /// There is no window: the caller sets which buttons of a device are down. A button that goes
+    /// down is "pressed" until the end of the next frame's update, or until FlushInput.
     /// </summary>
-    public class KeyboardManager
+    internal class ButtonStates<T>
     {
-        private readonly HashSet<Keys> down = new HashSet<Keys>();
-        private readonly HashSet<Keys> pressed = new HashSet<Keys>();
+        private readonly HashSet<T> down = new HashSet<T>();
+        private readonly HashSet<T> pressed = new HashSet<T>();
 
-        public void SetKeyDown(Keys key, bool isDown)
+        internal void Set(T button, bool isDown)
         {
             if (!isDown)
             {
-                down.Remove(key);
+                down.Remove(button);
             }
-            else if (down.Add(key))
+            else if (down.Add(button))
             {
-                pressed.Add(key);
+                pressed.Add(button);
             }
         }
 
-        public bool IsKeyDown(Keys key)
+        internal bool IsDown(T button)
         {
-            return down.Contains(key);
+            return down.Contains(button);
         }
 
-        public bool IsKeyPressed(Keys key)
+        internal bool IsPressed(T button)
         {
-            return pressed.Contains(key);
+            return pressed.Contains(button);
         }
 
         internal void Flush()
         {
             pressed.Clear();
         }
+    }
 
-        internal void EndFrame()
+    /// <summary>
+    /// The keys, set by the caller.
+    /// </summary>
+    public class KeyboardManager
+    {
+        private readonly ButtonStates<Keys> keys = new ButtonStates<Keys>();
+
+        public void SetKeyDown(Keys key, bool isDown)
         {
-            pressed.Clear();
+            keys.Set(key, isDown);
+        }
+
+        public bool IsKeyDown(Keys key)
+        {
+            return keys.IsDown(key);
+        }
+
+        public bool IsKeyPressed(Keys key)
+        {
+            return keys.IsPressed(key);
+        }
+
+        internal void Flush()
+        {
+            keys.Flush();
         }
     }
 
@@ -70,11 +93,6 @@ namespace Kitae
         {
             LeftButtonPressed = false;
         }
-
-        internal void EndFrame()
-        {
-            LeftButtonPressed = false;
-        }
     }
 
     /// <summary>
@@ -82,48 +100,40 @@ namespace Kitae
     /// </summary>
     public class Pad
     {
-        private readonly HashSet<Buttons> down = new HashSet<Buttons>();
-        private readonly HashSet<Buttons> pressed = new HashSet<Buttons>();
+        private readonly ButtonStates<Buttons> buttons = new ButtonStates<Buttons>();
 
         public Vector2 ThumbStickTolerance { get; set; }
 
-        public bool APressed { get { return pressed.Contains(Buttons.A); } }
+        public bool APressed { get { return buttons.IsPressed(Buttons.A); } }
 
-        public bool BPressed { get { return pressed.Contains(Buttons.B); } }
+        public bool BPressed { get { return buttons.IsPressed(Buttons.B); } }
 
-        public bool DPadLeftPressed { get { return pressed.Contains(Buttons.DPadLeft); } }
+        public bool DPadLeftPressed { get { return buttons.IsPressed(Buttons.DPadLeft); } }
 
-        public bool DPadRightPressed { get { return pressed.Contains(Buttons.DPadRight); } }
+        public bool DPadRightPressed { get { return buttons.IsPressed(Buttons.DPadRight); } }
 
-        public bool LeftThumbStickLeftPressed { get { return pressed.Contains(Buttons.LeftThumbstickLeft); } }
+        public bool LeftThumbStickLeftPressed { get { return buttons.IsPressed(Buttons.LeftThumbstickLeft); } }
 
-        public bool LeftThumbStickRightPressed { get { return pressed.Contains(Buttons.LeftThumbstickRight); } }
+        public bool LeftThumbStickRightPressed { get { return buttons.IsPressed(Buttons.LeftThumbstickRight); } }
 
         public void SetButtonDown(Buttons button, bool isDown)
         {
-            if (!isDown)
-            {
-                down.Remove(button);
-            }
-            else if (down.Add(button))
-            {
-                pressed.Add(button);
-            }
+            buttons.Set(button, isDown);
         }
 
         public bool IsButtonDown(Buttons button)
         {
-            return down.Contains(button);
+            return buttons.IsDown(button);
+        }
+
+        public bool IsButtonPressed(Buttons button)
+        {
+            return buttons.IsPressed(button);
         }
 
         internal void Flush()
         {
-            pressed.Clear();
-        }
-
-        internal void EndFrame()
-        {
-            pressed.Clear();
+            buttons.Flush();
         }
     }
 

@@ -178,12 +178,7 @@ namespace Kitae
                 }
             }
 
-            Keyboard.EndFrame();
-            Mouse.EndFrame();
-            foreach (Pad pad in Pads)
-            {
-                pad.EndFrame();
-            }
+            FlushInput();
         }
 
         protected virtual void Draw(UpdateState state)

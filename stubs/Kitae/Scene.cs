@@ -8,12 +8,63 @@ using Kitae.Effects;
 namespace Kitae
 {
     /// <summary>
+    /// What scenes and layers share: an alpha that FadeIn and FadeOut run over game time.
+    /// </summary>
+    public abstract class Fadable
+    {
+        private Fade fade;
+
+        protected Fadable()
+        {
+            Alpha = 1;
+        }
+
+        public float Alpha { get; set; }
+
+        public event EventHandler FadeComplete;
+
+        internal abstract KitaeGame FadeGame { get; }
+
+        /// <summary>
+        /// Alpha goes from 0 to 1 over duration of game time; then FadeComplete is raised once.
+        /// </summary>
+        public void FadeIn(InterpolationMethod method, TimeSpan duration)
+        {
+            StartFade(0, 1, method, duration);
+        }
+
+        /// <summary>
+        /// Alpha goes from 1 to 0 over duration of game time; then FadeComplete is raised once.
+        /// </summary>
+        public void FadeOut(InterpolationMethod method, TimeSpan duration)
+        {
+            StartFade(1, 0, method, duration);
+        }
+
+        private void StartFade(float from, float to, InterpolationMethod method, TimeSpan duration)
+        {
+            if (fade != null)
+            {
+                fade.Cancel();
+            }
+            Alpha = from;
+            fade = new Fade(FadeGame, a => Alpha = a, from, to, method, duration, () =>
+            {
+                fade = null;
+                if (FadeComplete != null)
+                {
+                    FadeComplete(this, EventArgs.Empty);
+                }
+            });
+        }
+    }
+
+    /// <summary>
     /// A scene of a module: layers of actors, a camera, and the Load/Start/Update/Stop life cycle.
     /// </summary>
-    public class Scene
+    public class Scene : Fadable
     {
         private bool loaded;
-        private Fade fade;
 
         public Scene()
         {
@@ -22,7 +73,6 @@ namespace Kitae
             Effects = new List<LayerEffect>();
             Visible = true;
             Enabled = true;
-            Alpha = 1;
             Color = Color.White;
         }
 
@@ -31,6 +81,8 @@ namespace Kitae
         public Module Parent { get; internal set; }
 
         public KitaeGame Game { get { return Parent == null ? null : Parent.Game; } }
+
+        internal override KitaeGame FadeGame { get { return Game; } }
 
         public LayerCollection Layers { get; private set; }
 
@@ -55,8 +107,6 @@ namespace Kitae
 
         public bool Enabled { get; set; }
 
-        public float Alpha { get; set; }
-
         public Color Color { get; set; }
 
         public KeyboardManager Keyboard { get { return Game.Keyboard; } }
@@ -71,8 +121,6 @@ namespace Kitae
         public bool IsActive { get; private set; }
 
         internal int ActiveSince { get; private set; }
-
-        public event EventHandler FadeComplete;
 
         public void EnsureAttributes()
         {
@@ -108,39 +156,6 @@ namespace Kitae
             }
         }
 
-        /// <summary>
-        /// Alpha goes from 0 to 1 over duration of game time; then FadeComplete is raised once.
-        /// </summary>
-        public void FadeIn(InterpolationMethod method, TimeSpan duration)
-        {
-            StartFade(0, 1, method, duration);
-        }
-
-        /// <summary>
-        /// Alpha goes from 1 to 0 over duration of game time; then FadeComplete is raised once.
-        /// </summary>
-        public void FadeOut(InterpolationMethod method, TimeSpan duration)
-        {
-            StartFade(1, 0, method, duration);
-        }
-
-        private void StartFade(float from, float to, InterpolationMethod method, TimeSpan duration)
-        {
-            if (fade != null)
-            {
-                fade.Cancel();
-            }
-            Alpha = from;
-            fade = new Fade(Game, a => Alpha = a, from, to, method, duration, () =>
-            {
-                fade = null;
-                if (FadeComplete != null)
-                {
-                    FadeComplete(this, EventArgs.Empty);
-                }
-            });
-        }
-
         internal void EnsureLoaded()
         {
             if (!loaded)
@@ -167,23 +182,22 @@ namespace Kitae
         }
     }
 
-    public class Layer
+    public class Layer : Fadable
     {
-        private Fade fade;
-
         public Layer(string name)
         {
             Name = name;
             Actors = new ActorCollection(this);
             Visible = true;
             Enabled = true;
-            Alpha = 1;
             Color = Color.White;
         }
 
         public string Name { get; set; }
 
         public Scene Parent { get; internal set; }
+
+        internal override KitaeGame FadeGame { get { return Parent.Game; } }
 
         public ActorCollection Actors { get; private set; }
 
@@ -199,46 +213,9 @@ namespace Kitae
 
         public bool Enabled { get; set; }
 
-        public float Alpha { get; set; }
-
         public Color Color { get; set; }
 
         public Color ClearColor { get; set; }
-
-        public event EventHandler FadeComplete;
-
-        /// <summary>
-        /// Alpha goes from 0 to 1 over duration of game time; then FadeComplete is raised once.
-        /// </summary>
-        public void FadeIn(InterpolationMethod method, TimeSpan duration)
-        {
-            StartFade(0, 1, method, duration);
-        }
-
-        /// <summary>
-        /// Alpha goes from 1 to 0 over duration of game time; then FadeComplete is raised once.
-        /// </summary>
-        public void FadeOut(InterpolationMethod method, TimeSpan duration)
-        {
-            StartFade(1, 0, method, duration);
-        }
-
-        private void StartFade(float from, float to, InterpolationMethod method, TimeSpan duration)
-        {
-            if (fade != null)
-            {
-                fade.Cancel();
-            }
-            Alpha = from;
-            fade = new Fade(Parent.Game, a => Alpha = a, from, to, method, duration, () =>
-            {
-                fade = null;
-                if (FadeComplete != null)
-                {
-                    FadeComplete(this, EventArgs.Empty);
-                }
-            });
-        }
     }
 
     public class LayerCollection : Collection<Layer>
