@@ -313,6 +313,8 @@ namespace Damage
 
                                 int og_x = x;
                                 int og_y = y;
+                                int tile_x = x;
+                                int tile_y = y;
 
                                 // An o_sx above 99 switches to pixel mode: x and y are taken as
                                 // pixel coordinates, split into a tile index and the remainder
@@ -321,14 +323,13 @@ namespace Damage
                                 if (o_sx > 99)
                                 {
                                     
-                                    // This reassigns the method's x and y parameters, so any later
-                                    // line of the same script in this call starts from the already
-                                    // divided tile coordinates, not the original pixels.
-                                    x = x / 32;
-                                    y = y / 32;
+                                    // The tile goes to tile_x and tile_y, so x and y keep the pixels
+                                    // for any later line of the same script.
+                                    tile_x = x / 32;
+                                    tile_y = y / 32;
 
-                                    og_x = og_x - (x * 32);
-                                    og_y = og_y - (y * 32);
+                                    og_x = og_x - (tile_x * 32);
+                                    og_y = og_y - (tile_y * 32);
 
                                     // Above 199 the remainder is biased by 200, otherwise by 100,
                                     // so the stored offsets keep the mode marker; e.g. remainder
@@ -360,8 +361,8 @@ namespace Damage
 
                                 
 
-                                victimTilel.VictimStartTileX = x;
-                                victimTilel.VictimStartTileY = y;
+                                victimTilel.VictimStartTileX = tile_x;
+                                victimTilel.VictimStartTileY = tile_y;
 
                                 victimTilel.VictimStopTileX1 = int.Parse(valuesl[1]);
                                 victimTilel.VictimStopTileX2 = int.Parse(valuesl[2]);
@@ -842,6 +843,8 @@ namespace Damage
             base.Start();
 
             rain = game.Modules["DamageCore"].Scenes["Rain"] as RainScene;
+
+            EnsureAttributes();
 
             // Raining levels reset the rain camera to the default view on every start.
             bool IsRaining = Attributes.Get<bool>("IsRaining", false);

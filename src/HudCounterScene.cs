@@ -97,7 +97,7 @@ namespace Damage {
 					
 					// When the units digit starts rolling from 9 to 0, the next digit gets 17
 					// steps of carry. Each higher digit passes the carry on the same way.
-					if(c5.FrameIndex == 155)
+					if(c5.FrameIndex == 154)
 					c4step = 17;
 					
 				if(c4step > 0)

@@ -477,7 +477,7 @@ namespace Damage
 
                 var glowactor = (SpriteActor)(Layers["Health"].Actors["glow"]);
                 glowactor.Color = c;
-                glowactor.Alpha = glow;
+                glowactor.Alpha = glow / 255f;
                 glowactor.Visible = true;
                 // While the brain is alive, this returns early, so the bomb countdown below only
                 // runs after braindead is set.

@@ -123,8 +123,8 @@ namespace Damage
         /// <summary>Use this to determine if we can spawn a new victim yet. Returns true if it's time</summary>
         public bool TimeToGetVictim(Kitae.UpdateState state = null)
         {
-            // Once WaveIn reaches 2, no victim is handed out at all.
-            if (this.WaveIn == 2)
+            // Once WaveIn is past the fifth wave, no victim is handed out at all.
+            if (this.WaveIn == 5)
                 return false;
 
             if (this.WaveState == 0)
@@ -147,8 +147,8 @@ namespace Damage
             // Middle wave also needs a delay
             else if (this.WaveState == 1)
             {
-                // The flag is never cleared here, so this start delay is drawn once per generator,
-                // for the first middle phase reached.
+                // The flag is cleared when a middle wave ends, so each middle wave draws its own
+                // start delay.
                 if (this.StartDelayTimerSet == false)
                 {
                     // We set the random start delay in the middle wave
@@ -167,6 +167,7 @@ namespace Damage
                         // An empty middle wave advances to the next wave index and enters state 2.
                         this.WaveIn++;
                         this.WaveState = 2;
+                        this.StartDelayTimerSet = false;
                         return false;
                     }
                     else

@@ -38,8 +38,8 @@ namespace Damage
                 return null;
             // HowMany is compared with HowManyMax before it is raised, so an entry with HowManyMax
             // 3 is handed out 3 times. An entry with HowManyMax 0 still gets handed out once,
-            // because it is only checked after its first draw.
-            if (WaveVictims[victim].HowMany == WaveVictims[victim].HowManyMax)
+            // because it is only checked after its first draw, and then ends at once.
+            if (WaveVictims[victim].HowMany >= WaveVictims[victim].HowManyMax)
             {
                 victim += 1;
                 if (victim < WaveVictims.Count)

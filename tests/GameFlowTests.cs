@@ -114,6 +114,11 @@ namespace Damage.Tests
             // 17 frames per digit: 12 shows 1 on C4 and 2 on C5.
             Assert.Equal(new[] { 0, 0, 0, 17, 2 * 17 }, new[] { "C1", "C2", "C3", "C4", "C5" }
                 .Select(c => ((SpriteActor)digits[c]).FrameIndex));
+
+            // Stopping on a multiple of ten, the tens digit gets its whole carry.
+            game.Counter.Kills = 20;
+            Seconds(game, 6);
+            Assert.Equal(new[] { 2 * 17, 0 }, new[] { "C4", "C5" }.Select(c => ((SpriteActor)digits[c]).FrameIndex));
         }
     }
 }

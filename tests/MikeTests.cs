@@ -180,6 +180,7 @@ namespace Damage.Tests
             Assert.Equal(1, w.Mike.HeldItems.Single(i => i.Name == "Kava").Ammo);
             Assert.True(w.Mike.Ticker.slowworld > 0);
             Assert.True(w.Game.Project.GameSpeed < 1f);
+            Assert.InRange(((SpriteActor)w.Mike.Ticker["Health"]["glow"]).Alpha, 0f, 1f);
         }
 
         [Fact]
@@ -268,6 +269,51 @@ namespace Damage.Tests
             Assert.False(generator.TimeToGetVictim());
             w.Tick(3);
             Assert.True(generator.TimeToGetVictim());
+        }
+
+        [Fact]
+        public void LaterWavesSpawnAfterTheirOwnStartDelayAndAnEntryOfNoneIsDrawnOnce()
+        {
+            WorldFixture w = new WorldFixture().Start();
+            VictimGenerator generator = new VictimGenerator(w.Game);
+            WaveVictim victim = new WaveVictim { HowManyMax = 1 };
+            victim.VictimTile = new WaveVictimTile();
+            generator.AddVictimToMiddleWave(3, victim);
+            generator.SetStartTimeToMiddleWave(3, 1000, 1001);
+
+            // Waves 1 and 2 are empty; state 2 is put back to 0 as the world scenes do.
+            for (int wave = 1; wave <= 2; wave++)
+            {
+                Assert.False(generator.TimeToGetVictim());
+                Assert.False(generator.TimeToGetVictim());
+                generator.WaveState = 0;
+            }
+            Assert.False(generator.TimeToGetVictim());
+            Assert.False(generator.TimeToGetVictim());
+            w.Tick(61);
+            Assert.True(generator.TimeToGetVictim());
+
+            Wave mixed = new Wave();
+            WaveVictim[] entries = { new WaveVictim { HowManyMax = 1 }, new WaveVictim(), new WaveVictim { HowManyMax = 1 } };
+            foreach (WaveVictim entry in entries)
+                mixed.AddWaveVictimToWave(entry);
+            Assert.Equal(new[] { entries[0], entries[1], entries[2], null }, Enumerable.Range(0, 4).Select(i => mixed.GetWaveVictimFromWave()).ToArray());
+        }
+
+        [Fact]
+        public void PixelSpawnLinesOfOneSpriteAllStartFromItsPixel()
+        {
+            WorldFixture w = new WorldFixture();
+            w.Street.Attributes["Wave1s"] = "wave:police,1,1,2,1,0,0,0,0,0\nwave:police,2,1,2,1,0,0,0,0,0";
+            SpriteActor spawner = new SpriteActor { Name = "Spawner", X = 30 * 32 + 11, Y = 13 * 32 + 5 };
+            spawner.Attributes["Wave1s"] = "spawnl:1,25,25,100,0,0,0\nspawnl:2,25,25,100,0,0,0";
+            Layer wave1 = new Layer("Wave1");
+            wave1.Actors.Add(spawner);
+            w.Street.Layers.Add(wave1);
+            w.Start();
+
+            Assert.Equal(2, w.Street.Victims.Count);
+            Assert.Equal(w.Street.Victims[0].Sprite.Location, w.Street.Victims[1].Sprite.Location);
         }
 
         [Fact]

@@ -26,6 +26,8 @@ namespace Damage.Tests
         public WorldFixture()
         {
             this.Game.Settings = new LauncherSettings();
+            // The Store, as a scene may come from content, has no attribute set.
+            this.Street.EnsureAttributes();
             this.Game.Modules.Add(new Module("DamageMenu"));
 
             this.Intro.Scenes.Add(new Scene { Name = "WarningScreen" });
@@ -175,7 +177,6 @@ namespace Damage.Tests
             scene.Layers.Add(NewLayer("Background", tiles));
             scene.Layers.Add(new Layer("BackActors"));
             scene.Layers.Add(new Layer("Actors"));
-            scene.EnsureAttributes();
             return scene;
         }
 
