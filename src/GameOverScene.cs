@@ -52,6 +52,10 @@ namespace Damage
             this.hiTimer.Interval = 1000;
             this.hiTimer.Start();
             this.zoomCurrent = 1;
+            // A later game over runs the setup and the timeout again.
+            this.timeout = 0;
+            this.startc = 1;
+            this.loadhi = true;
 
             this.roomOffset.X = 0;
             this.roomOffset.Y = -412;
@@ -100,8 +104,8 @@ namespace Damage
             {
                 this.Game.Exit();
             }            
-            // startc begins at 1, so the high-score setup below runs once, on the first Update,
-            // and loadhi stops it from running again.
+            // Start sets startc to 1, so the high-score setup below runs on the first Update after
+            // each start, and loadhi stops it from running again.
             this.startc--;
             this.timeout++;
             if (this.startc < 0) {

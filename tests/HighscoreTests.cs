@@ -65,11 +65,19 @@ namespace Damage.Tests
             Ticks(next, 3);
             Assert.True(again.IsActive);
             Assert.Equal(new[] { "ANN42", "1" }, again.HighscoreList.Take(2).Select(h => h.Name + h.Score));
+
+            // A later game over in the same game shows its screen again.
+            Scene gameOver = Find(next, "DamageIntro", "GameOver");
+            gameOver.Activate();
+            Ticks(next, 2);
+            Assert.True(gameOver.IsActive && gameOver["Background"].Visible);
         }
 
         [Fact]
         public void NewScoresGoBelowEqualOnesTheTableKeepsTwentyOneRowsAndNoNickLeavesTheNameEmpty()
         {
+            // A first run: the folder the table goes in is not there yet.
+            Directory.Delete(this.appData);
             Save(4, "A");
             Save(2, null);
             List<DMGHighscore> rows = Save(4, "C").HighscoreList;
