@@ -21,7 +21,7 @@ namespace Damage
             try
             {
                 string directory = System.IO.Path.GetDirectoryName(path);
-                if (!Directory.Exists(directory))
+                if (directory != "" && !Directory.Exists(directory))
                 {
                     Directory.CreateDirectory(directory);
                 }

@@ -11,6 +11,9 @@ namespace Damage.Tests
             string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "LauncherSettings.xml");
             LauncherSettings saved = new LauncherSettings { Width = 1920, Height = 1080, WindowMode = false, WeatherEffects = false, Nick = "Ann", IdName = "12345678", Serial = 1234567 };
             Assert.True(saved.Save(path));
+            string bare = Path.GetRandomFileName();
+            Assert.True(saved.Save(bare));
+            File.Delete(bare);
 
             LauncherSettings loaded = SerializableObject.TryLoad<LauncherSettings>(path);
 
