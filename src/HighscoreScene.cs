@@ -40,8 +40,8 @@ namespace Damage {
 
 		/// <summary>
 		/// Casts each held key's enum value straight to a char. Letter keys therefore give
-		/// uppercase letters, and D0 to D9 give digits. Keys whose value is not a letter or digit
-		/// are filtered out by the caller.
+		/// uppercase letters, and D0 to D9 give digits. The caller keeps only A to Z and 0 to 9,
+		/// so keypad and function keys, which cast to lowercase letters, are filtered out.
 		/// </summary>
 		public List<char> GetPressedChars() {
 			List<char> result = new List<char>( );
@@ -352,7 +352,7 @@ namespace Damage {
 					// taken, and only letters and digits.
 					if(ready && HighscoreList[c].Name.Length < 19){
 						if(chars[ 0 ].ToString().Length == 1) {
-							if (char.IsNumber(chars[ 0 ]) || char.IsLetter(chars[ 0 ]) )	{
+							if ((chars[ 0 ] >= '0' && chars[ 0 ] <= '9') || (chars[ 0 ] >= 'A' && chars[ 0 ] <= 'Z'))	{
 								HighscoreList[c].Name += chars[ 0 ].ToString();
 								Layers["Background"].Actors["high"].TextActor.Text = HighscoreList[c].Name;
 								Layers["light"].Actors["high"].TextActor.Text = HighscoreList[c].Name;

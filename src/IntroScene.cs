@@ -104,9 +104,9 @@ namespace Damage
                 Deactivate();
             }
 
-            // A skip deactivates the scene and starts the game even if the timer fired in the same
+            // A skip deactivates the scene and starts the game, unless the timer fired in the same
             // frame and already activated RenteDex.
-            if (mouse.LeftButtonPressed == true || key.IsKeyPressed(Keys.Enter) == true)
+            else if (mouse.LeftButtonPressed == true || key.IsKeyPressed(Keys.Enter) == true)
             {
                 Deactivate();
                 game.SetupGameStart();

@@ -20,6 +20,7 @@ namespace Damage
             base.Load();
             eff.Amount = 0.001f;
             eff.Enabled = true;
+            Effects.Add(eff);
         
 
             HowMany = 0;

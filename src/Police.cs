@@ -76,9 +76,9 @@ namespace Damage {
                 fTimer.Update(state.GameTime);
 
                 if (iTimer.IntervalReached) {
-                    // Random.Next(2) returns only 0 or 1, so the Idle3 case is never reached here.
+                    // Random.Next(3) picks one of the three idle poses.
                     if (scommand == ActorCommand.Idle1 && !this.GunUp && !isGunUse) {
-                        int a = Mathematics.Random.Next(2);
+                        int a = Mathematics.Random.Next(3);
                         switch (a) {
                             case 0:
                                 Command = ActorCommand.Idle1;

@@ -36,9 +36,9 @@ namespace Damage {
                         }
                     }
                 }
-                // Random.Next(2) gives only 0 or 1, so Idle3 is never picked; since this runs
-                // every frame, the pose can change each frame.
-                int a = Mathematics.Random.Next(2);
+                // Random.Next(3) picks one of the three idle poses; since this runs every frame,
+                // the pose can change each frame.
+                int a = Mathematics.Random.Next(3);
                 switch (a) {
                     case 0:
                         Command = ActorCommand.Idle1;

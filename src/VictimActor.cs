@@ -477,7 +477,7 @@ namespace Damage
                             {
                                 if (this.State == ActorState.StandingStill)
                                 {
-                                    if (this.Facing != ActorFacing.In || this.Facing != ActorFacing.Out)
+                                    if (this.Facing != ActorFacing.In && this.Facing != ActorFacing.Out)
                                     {
                                         this.State = ActorState.TurningIn;
                                         this.WaitingForAnimation = true;
