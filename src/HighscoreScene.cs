@@ -428,7 +428,7 @@ namespace Damage {
 						// FileMode.Create truncates any older table. Only IOException is
 						// swallowed, so the round still ends if the save fails. The folder is
 						// created first, as it does not exist on a first run.
-						Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"DamageEpisode1\damage.dat")));
+						Directory.CreateDirectory(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DamageEpisode1"));
 						using( FileStream fs = File.Open(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"DamageEpisode1\damage.dat"), FileMode.Create) )
 						using( CryptoStream cs = new CryptoStream( fs, des.CreateEncryptor( key, iv ), CryptoStreamMode.Write ) )
 						{
