@@ -23,7 +23,7 @@ namespace Damage
 
         public static List<string> ModulesToLoad = new List<string>() { "00_Interior", "01_Area", "02_SlumAndWarehouse", "03_PurchaseRegion", "04_ShoppingCentreAndBridge", "05_ManufacturingArea", "06_ParkAndPort", "07_Interior2", "08_Sewage" };
 
-        private Item tmpi;
+        private Item drugItem;
 
         public Mike mike;
 
@@ -242,8 +242,7 @@ namespace Damage
             // later. Otherwise the world loads right away via SetupGameStart.
             if (Settings.IsStartingAtBeginning() == true)
             {
-                var i = base.Modules.Load("DamageIntro");
-                i.Scenes["WarningScreen"].Activate();
+                base.Modules.Load("DamageIntro").Scenes["WarningScreen"].Activate();
             }
             else
             {
@@ -373,8 +372,7 @@ namespace Damage
                         // page. A string without that character stays one page.
                         case "write":
 
-                            string[] fdaf = data.Split(',');
-                            switch (fdaf[0])
+                            switch (data.Split(',')[0])
                             {
                                 case "stripper":
                                     // say_* flags make a line play only once. Lines without a flag
@@ -382,22 +380,16 @@ namespace Damage
                                     if (this.mike.say_stripper == true)
                                     {
                                         this.mike.say_stripper = false;
-                                        string onadsf = "DO YA WANT SOME BIG\nDICK YOU LITTLE WHORE?";
-                                        string[] dfoffd = onadsf.Split(',');
-                                        this.mike.speech = dfoffd;
+                                        this.mike.speech = "DO YA WANT SOME BIG\nDICK YOU LITTLE WHORE?".Split(',');
                                         this.mike.speechCount = 0;
                                     }
                                     break;
                                 case "grillmenu":
-                                    string onaffds = "Finnish Grill Food\n\nLIHAPIIRAKKA\t\t\t\t\t  2 MK\nMAKKARAPERUNAT\t\t5 MK\nKUUSAAN ERIKOIN\t\t9 MK\nKINKUNKAA\t\t\t\t\t\t 10 MK\nMAITO\t\t\t\t\t\t\t\t      1 MK";
-                                    string[] donadsf = onaffds.Split(',');
-                                    this.mike.speech = donadsf;
+                                    this.mike.speech = "Finnish Grill Food\n\nLIHAPIIRAKKA\t\t\t\t\t  2 MK\nMAKKARAPERUNAT\t\t5 MK\nKUUSAAN ERIKOIN\t\t9 MK\nKINKUNKAA\t\t\t\t\t\t 10 MK\nMAITO\t\t\t\t\t\t\t\t      1 MK".Split(',');
                                     this.mike.speechCount = 0;
                                     break;
                                 case "pamela":
-                                    string onadssdf = "Pussy Pamela 1\nWet vaginas,\nPussy Pamela 2\nVaginas are back,\nPussy Pamela 3\nRevenge of the vaginas";
-                                    string[] asf = onadssdf.Split('!');
-                                    this.mike.speech = asf;
+                                    this.mike.speech = "Pussy Pamela 1\nWet vaginas,\nPussy Pamela 2\nVaginas are back,\nPussy Pamela 3\nRevenge of the vaginas".Split('!');
                                     this.mike.speechCount = 0;
                                     break;
                                 case "leakbreak":
@@ -406,104 +398,76 @@ namespace Damage
                                         this.mike.say_leakbreak = false;
                                         // The '!' here is the page break, so this text shows as
                                         // two pages.
-                                        string onadsgdsgsdf = "I gotta take a leak.\nNo wait a minute...!why should I care anymore.\nI'll piss in my pants.\nMakes the world feel warmer this way.";
-                                        string[] sfadf = onadsgdsgsdf.Split('!');
-                                        this.mike.speech = sfadf;
+                                        this.mike.speech = "I gotta take a leak.\nNo wait a minute...!why should I care anymore.\nI'll piss in my pants.\nMakes the world feel warmer this way.".Split('!');
                                         this.mike.speechCount = 0;
                                     }
                                     break;
                                 case "ticketnote":
-                                    string onafgdsdf = "There's a note: No on-site ticket sale.\nOrder tickets 3 months in advance via\nass-shaking-world mobile app,\nonly 870+delivery(+other fees)";
-                                    string[] asdgdsf = onafgdsdf.Split('!');
-                                    this.mike.speech = asdgdsf;
+                                    this.mike.speech = "There's a note: No on-site ticket sale.\nOrder tickets 3 months in advance via\nass-shaking-world mobile app,\nonly 870+delivery(+other fees)".Split('!');
                                     this.mike.speechCount = 0;
                                     break;
                                 case "speaker":
                                     if (this.mike.say_speaker == true)
                                     {
                                         this.mike.say_speaker = false;
-                                        string nodsa = "I've heard this chart crap\nmillion times before.";
-                                        string[] das = nodsa.Split('!');
-                                        this.mike.speech = das;
+                                        this.mike.speech = "I've heard this chart crap\nmillion times before.".Split('!');
                                         this.mike.speechCount = 0;
                                     }
                                     break;
                                 case "lvase":
-                                    string onadsa = "Nothing useful here.";
-                                    string[] das1 = onadsa.Split('!');
-                                    this.mike.speech = das1;
+                                    this.mike.speech = "Nothing useful here.".Split('!');
                                     this.mike.speechCount = 0;
                                     break;
                                 case "rvase":
-                                    string onadsav = "Cheap plastic vase.";
-                                    string[] dasav = onadsav.Split('!');
-                                    this.mike.speech = dasav;
+                                    this.mike.speech = "Cheap plastic vase.".Split('!');
                                     this.mike.speechCount = 0;
                                     break;
                                 case "backdoor":
-                                    string nodsav = "No drinks allowed outdoor.";
-                                    string[] dasvdz = nodsav.Split('!');
-                                    this.mike.speech = dasvdz;
+                                    this.mike.speech = "No drinks allowed outdoor.".Split('!');
                                     this.mike.speechCount = 0;
                                     break;
                                 case "ladywc":
-                                    string nodsdz = "Eau de toilette:\nrose and piss and shit.";
-                                    string[] dasdfa = nodsdz.Split('!');
-                                    this.mike.speech = dasdfa;
+                                    this.mike.speech = "Eau de toilette:\nrose and piss and shit.".Split('!');
                                     this.mike.speechCount = 0;
                                     break;
                                 case "ladywc1":
-                                    string nodfdafa = "Nothing useful here.";
-                                    string[] dasdcxa = nodfdafa.Split('!');
-                                    this.mike.speech = dasdcxa;
+                                    this.mike.speech = "Nothing useful here.".Split('!');
                                     this.mike.speechCount = 0;
                                     break;
                                 case "ladywc2":
                                     if (this.mike.say_tampon == true)
                                     {
                                         this.mike.say_tampon = false;
-                                        string zaa = "There's a bloody tampon,\nbut it doesn't taste like drugs.";
                                         this.mike.DamageGame.Modules["MikeCore"].Sounds["eat"].Play();
-                                        string[] fda = zaa.Split('!');
-                                        this.mike.speech = fda;
+                                        this.mike.speech = "There's a bloody tampon,\nbut it doesn't taste like drugs.".Split('!');
                                         this.mike.speechCount = 0;
                                     }
                                     break;
                                 case "ladywc3":
-                                    string zsb = "Just some vomit of another\nanorectic princess here.";
-                                    string[] fdas = zsb.Split('!');
-                                    this.mike.speech = fdas;
+                                    this.mike.speech = "Just some vomit of another\nanorectic princess here.".Split('!');
                                     this.mike.speechCount = 0;
                                     break;
                                 case "menwcmint":
                                     if (this.mike.say_mints == true)
                                     {
                                         this.mike.say_mints = false;
-                                        string zab = "Fresh mints! ";
                                         this.mike.DamageGame.Modules["MikeCore"].Sounds["eat2"].Play();
 
-                                        string[] fva = zab.Split(',');
-                                        this.mike.speech = fva;
+                                        this.mike.speech = "Fresh mints! ".Split(',');
                                         this.mike.speechCount = 0;
                                     }
                                     break;
                                 case "woodendoor":
-                                    string zsct = "Wooden door.";
-                                    string[] fdfas = zsct.Split('!');
-                                    this.mike.speech = fdfas;
+                                    this.mike.speech = "Wooden door.".Split('!');
                                     this.mike.speechCount = 0;
                                     break;
                                 case "bus":
                                     // Two pages, split at the '!'.
-                                    string zcs = "Next bus is coming in...!3.5 hours.";
-                                    string[] fdfcas = zcs.Split('!');
-                                    this.mike.speech = fdfcas;
+                                    this.mike.speech = "Next bus is coming in...!3.5 hours.".Split('!');
                                     this.mike.speechCount = 0;
                                     break;
                                 case "ddoor":
-                                    string conadsf = "Beat 17, the hottest place in town.\n90s Disco & Rave Halls.\nErotic bar Pink Canoe.";
-                                    string[] donadsff = conadsf.Split('!');
-                                    this.mike.speech = donadsff;
+                                    this.mike.speech = "Beat 17, the hottest place in town.\n90s Disco & Rave Halls.\nErotic bar Pink Canoe.".Split('!');
                                     this.mike.speechCount = 0;
                                     break;
                             }
@@ -515,8 +479,7 @@ namespace Damage
                         // adds 22 to 36.
                         case "cash":
 
-                            string[] asdfa = data.Split(',');
-                            switch (asdfa[0])
+                            switch (data.Split(',')[0])
                             {
                                 case "sexbar":
                                     if (this.mike.stuff_sexbarcash == true)
@@ -525,9 +488,7 @@ namespace Damage
                                         this.mike.stuff_sexbarcash = false;
                                         this.Ticker.Cash += Kitae.Mathematics.Random.Next(22, 37);
 
-                                        string nodas = "I FOUND A WALLET.\nTHERE'S UGLY PHOTOS OF\nSMILING BRATS AND SOME CASH INSIDE.";
-                                        string[] ass = nodas.Split('!');
-                                        this.mike.speech = ass;
+                                        this.mike.speech = "I FOUND A WALLET.\nTHERE'S UGLY PHOTOS OF\nSMILING BRATS AND SOME CASH INSIDE.".Split('!');
                                         this.mike.speechCount = 0;
                                     }
 
@@ -539,9 +500,7 @@ namespace Damage
                                         this.mike.stuff_grillcash = false;
                                         this.Ticker.Cash += Kitae.Mathematics.Random.Next(57, 69);
 
-                                        string nodcxvas = "There's some filthy cash\nbut no one in.";
-                                        string[] assdd = nodcxvas.Split(',');
-                                        this.mike.speech = assdd;
+                                        this.mike.speech = "There's some filthy cash\nbut no one in.".Split(',');
                                         this.mike.speechCount = 0;
                                     }
 
@@ -553,9 +512,7 @@ namespace Damage
                                         this.mike.stuff_ticketcash = false;
                                         this.Ticker.Cash += Kitae.Mathematics.Random.Next(50, 80);
 
-                                        string nodvbvas = "There's some filthy cash\nbut no one in.";
-                                        string[] assxcv = nodvbvas.Split(',');
-                                        this.mike.speech = assxcv;
+                                        this.mike.speech = "There's some filthy cash\nbut no one in.".Split(',');
                                         this.mike.speechCount = 0;
                                     }
 
@@ -567,9 +524,7 @@ namespace Damage
                                         this.mike.stuff_patcash = false;
                                         this.Ticker.Cash += Kitae.Mathematics.Random.Next(2, 5);
 
-                                        string nodvbads = "There's some exchange money.";
-                                        string[] assdsa = nodvbads.Split(',');
-                                        this.mike.speech = assdsa;
+                                        this.mike.speech = "There's some exchange money.".Split(',');
                                         this.mike.speechCount = 0;
                                     }
 
@@ -581,9 +536,7 @@ namespace Damage
                                     {
                                         this.mike.stuff_kascash = false;
 
-                                        string hsdf = "The safe unlocks with code 0000.\nThere's only blackmail photos\nof local politicians inside.";
-                                        string[] ssdzd = hsdf.Split(',');
-                                        this.mike.speech = ssdzd;
+                                        this.mike.speech = "The safe unlocks with code 0000.\nThere's only blackmail photos\nof local politicians inside.".Split(',');
                                         this.mike.speechCount = 0;
                                     }
 
@@ -595,9 +548,7 @@ namespace Damage
                                         this.mike.stuff_pocketcash = false;
                                         this.Ticker.Cash += Kitae.Mathematics.Random.Next(200, 250);
 
-                                        string bsdf = "There's used condom\nand pimp's money.";
-                                        string[] dfsd = bsdf.Split(',');
-                                        this.mike.speech = dfsd;
+                                        this.mike.speech = "There's used condom\nand pimp's money.".Split(',');
                                         this.mike.speechCount = 0;
                                     }
 
@@ -609,9 +560,7 @@ namespace Damage
                                         this.mike.stuff_vasecash = false;
                                         this.Ticker.Cash += 1;
 
-                                        string hdfgn = "There's 1 coin in the vase.";
-                                        string[] ffdg = hdfgn.Split(',');
-                                        this.mike.speech = ffdg;
+                                        this.mike.speech = "There's 1 coin in the vase.".Split(',');
                                         this.mike.speechCount = 0;
                                     }
 
@@ -623,9 +572,7 @@ namespace Damage
                                         this.mike.stuff_trashmoney = false;
                                         this.Ticker.Cash += Kitae.Mathematics.Random.Next(10, 20);
 
-                                        string hgnfgn = "There's some money.";
-                                        string[] fgn = hgnfgn.Split(',');
-                                        this.mike.speech = fgn;
+                                        this.mike.speech = "There's some money.".Split(',');
                                         this.mike.speechCount = 0;
                                     }
 
@@ -636,11 +583,9 @@ namespace Damage
 
                         // The four drug commands share one pattern. First they find the held item
                         // by name, creating it with 0 ammo if missing. The number keys D1 to D4
-                        // match the DIcons actors "1" to "4". tmpi stays pointed at that item so
+                        // match the DIcons actors "1" to "4". drugItem stays pointed at that item so
                         // the pickup below can add ammo to it.
                         case "alcohol":
-
-                            string[] ffd = data.Split(',');
 
                             bool hasalcohol = false;
 
@@ -649,7 +594,7 @@ namespace Damage
                                 if (item.Name == "Alcohol")
                                 {
                                     hasalcohol = true;
-                                    this.tmpi = item;
+                                    this.drugItem = item;
                                     break;
                                 }
                             }
@@ -658,25 +603,25 @@ namespace Damage
                             // already cleared, so it can appear here with 0 ammo.
                             if (hasalcohol == false)
                             {
-                                this.tmpi = new Item();
-                                this.tmpi.Name = "Alcohol";
-                                this.tmpi.Ammo = 0;
-                                this.tmpi.AmmoPerClip = 0;
-                                this.tmpi.ClipType = ClipType.None;
-                                this.tmpi.WaitBetweenFire = 600;
-                                this.tmpi.FireSound = "@DamageCore\\Revolver";
-                                this.tmpi.ItemType = ItemType.Drug;
-                                this.tmpi.JamChance = 300;
-                                this.tmpi.KeyboardKey = Microsoft.Xna.Framework.Input.Keys.D1;
-                                this.tmpi.Damage = 120;
-                                this.tmpi.DamageDeviation = 5;
-                                this.tmpi.ReloadSound = "@DamageCore\\RevolverLoad";
-                                this.tmpi.Penetration = 1;
+                                this.drugItem = new Item();
+                                this.drugItem.Name = "Alcohol";
+                                this.drugItem.Ammo = 0;
+                                this.drugItem.AmmoPerClip = 0;
+                                this.drugItem.ClipType = ClipType.None;
+                                this.drugItem.WaitBetweenFire = 600;
+                                this.drugItem.FireSound = "@DamageCore\\Revolver";
+                                this.drugItem.ItemType = ItemType.Drug;
+                                this.drugItem.JamChance = 300;
+                                this.drugItem.KeyboardKey = Microsoft.Xna.Framework.Input.Keys.D1;
+                                this.drugItem.Damage = 120;
+                                this.drugItem.DamageDeviation = 5;
+                                this.drugItem.ReloadSound = "@DamageCore\\RevolverLoad";
+                                this.drugItem.Penetration = 1;
 
-                                this.mike.HeldItems.Add(this.tmpi);
+                                this.mike.HeldItems.Add(this.drugItem);
                             }
 
-                            switch (ffd[0])
+                            switch (data.Split(',')[0])
                             {
                                 // stuff_baralcohol is also the guard for "sexbar" under kava and
                                 // kamikaze. Whichever of the three runs first uses it up, and the
@@ -686,14 +631,11 @@ namespace Damage
                                     {
                                         this.mike.stuff_baralcohol = false;
                                         this.mike.DamageGame.Modules["DamageCore"].Sounds["Hand"].Play();
-                                        this.tmpi.GiveAmmo(5);
-                                        string asdjfhg = "MOST DRINKS ARE FOR PUSSIES,\nBUT 5 BOTTLES ARE SUITABLE\nFOR BOOZE 'n' BRAWL.";
-                                        string[] ona = asdjfhg.Split('!');
-                                        this.mike.speech = ona;
+                                        this.drugItem.GiveAmmo(5);
+                                        this.mike.speech = "MOST DRINKS ARE FOR PUSSIES,\nBUT 5 BOTTLES ARE SUITABLE\nFOR BOOZE 'n' BRAWL.".Split('!');
                                         this.mike.speechCount = 0;
 
-                                        var uu = this.Ticker;
-                                        ((uu.Layers["DIcons"].Actors["1"]) as SpriteActor).Visible = true;
+                                        (this.Ticker.Layers["DIcons"].Actors["1"] as SpriteActor).Visible = true;
                                     }
 
                                     break;
@@ -702,14 +644,11 @@ namespace Damage
                                     {
                                         this.mike.stuff_alcoleftover = false;
                                         this.mike.DamageGame.Modules["DamageCore"].Sounds["Hand"].Play();
-                                        this.tmpi.GiveAmmo(1);
-                                        string nodas = "FREE SPIRIT FOR A FREE SPIRIT!\nBETTER MIX MY OWN COCTAILS\nWITH THIS BOOZE.";
-                                        string[] dorio = nodas.Split(',');
-                                        this.mike.speech = dorio;
+                                        this.drugItem.GiveAmmo(1);
+                                        this.mike.speech = "FREE SPIRIT FOR A FREE SPIRIT!\nBETTER MIX MY OWN COCTAILS\nWITH THIS BOOZE.".Split(',');
                                         this.mike.speechCount = 0;
 
-                                        var uu = this.Ticker;
-                                        ((uu.Layers["DIcons"].Actors["1"]) as SpriteActor).Visible = true;
+                                        (this.Ticker.Layers["DIcons"].Actors["1"] as SpriteActor).Visible = true;
                                     }
 
                                     break;
@@ -719,8 +658,6 @@ namespace Damage
 
                         case "kava":
 
-                            string[] bnc = data.Split(',');
-
                             bool haskava = false;
 
                             foreach (Item item in this.mike.HeldItems)
@@ -728,45 +665,42 @@ namespace Damage
                                 if (item.Name == "Kava")
                                 {
                                     haskava = true;
-                                    this.tmpi = item;
+                                    this.drugItem = item;
                                     break;
                                 }
                             }
 
                             if (haskava == false)
                             {
-                                this.tmpi = new Item();
-                                this.tmpi.Name = "Kava";
-                                this.tmpi.Ammo = 0;
-                                this.tmpi.AmmoPerClip = 0;
-                                this.tmpi.ClipType = ClipType.None;
-                                this.tmpi.WaitBetweenFire = 600;
-                                this.tmpi.FireSound = "@DamageCore\\Revolver";
-                                this.tmpi.ItemType = ItemType.Drug;
-                                this.tmpi.JamChance = 300;
-                                this.tmpi.KeyboardKey = Microsoft.Xna.Framework.Input.Keys.D2;
-                                this.tmpi.Damage = 120;
-                                this.tmpi.DamageDeviation = 5;
-                                this.tmpi.ReloadSound = "@DamageCore\\RevolverLoad";
-                                this.tmpi.Penetration = 1;
+                                this.drugItem = new Item();
+                                this.drugItem.Name = "Kava";
+                                this.drugItem.Ammo = 0;
+                                this.drugItem.AmmoPerClip = 0;
+                                this.drugItem.ClipType = ClipType.None;
+                                this.drugItem.WaitBetweenFire = 600;
+                                this.drugItem.FireSound = "@DamageCore\\Revolver";
+                                this.drugItem.ItemType = ItemType.Drug;
+                                this.drugItem.JamChance = 300;
+                                this.drugItem.KeyboardKey = Microsoft.Xna.Framework.Input.Keys.D2;
+                                this.drugItem.Damage = 120;
+                                this.drugItem.DamageDeviation = 5;
+                                this.drugItem.ReloadSound = "@DamageCore\\RevolverLoad";
+                                this.drugItem.Penetration = 1;
 
-                                this.mike.HeldItems.Add(this.tmpi);
+                                this.mike.HeldItems.Add(this.drugItem);
                             }
 
-                            switch (bnc[0])
+                            switch (data.Split(',')[0])
                             {
                                 case "sexbar":
                                     if (this.mike.stuff_baralcohol == true)
                                     {
                                         this.mike.stuff_baralcohol = false;
-                                        this.tmpi.GiveAmmo(5);
-                                        string gjhahhjkfg = "most drinks are crap\nfive bottles of booze brawl";
-                                        string[] asd = gjhahhjkfg.Split(',');
-                                        this.mike.speech = asd;
+                                        this.drugItem.GiveAmmo(5);
+                                        this.mike.speech = "most drinks are crap\nfive bottles of booze brawl".Split(',');
                                         this.mike.speechCount = 0;
 
-                                        var uu = this.Ticker;
-                                        ((uu.Layers["DIcons"].Actors["2"]) as SpriteActor).Visible = true;
+                                        (this.Ticker.Layers["DIcons"].Actors["2"] as SpriteActor).Visible = true;
                                     }
 
                                     break;
@@ -775,14 +709,11 @@ namespace Damage
                                     {
                                         this.mike.stuff_kavaleftover = false;
                                         this.mike.DamageGame.Modules["DamageCore"].Sounds["Hand"].Play();
-                                        this.tmpi.GiveAmmo(2);
-                                        string fdsfghg = "SOME DESPERATE CUNT\nHAS LEFT HER TRANQUILIZERS HERE.\nI HAVE SOME USE FOR THEM.";
-                                        string[] donabgsf = fdsfghg.Split(',');
-                                        this.mike.speech = donabgsf;
+                                        this.drugItem.GiveAmmo(2);
+                                        this.mike.speech = "SOME DESPERATE CUNT\nHAS LEFT HER TRANQUILIZERS HERE.\nI HAVE SOME USE FOR THEM.".Split(',');
                                         this.mike.speechCount = 0;
 
-                                        var uu = this.Ticker;
-                                        ((uu.Layers["DIcons"].Actors["2"]) as SpriteActor).Visible = true;
+                                        (this.Ticker.Layers["DIcons"].Actors["2"] as SpriteActor).Visible = true;
 
                                     }
 
@@ -793,8 +724,6 @@ namespace Damage
 
                         case "amokdust":
 
-                            string[] efge = data.Split(',');
-
                             bool hasamok = false;
 
                             foreach (Item item in this.mike.HeldItems)
@@ -802,46 +731,43 @@ namespace Damage
                                 if (item.Name == "Amokdust")
                                 {
                                     hasamok = true;
-                                    this.tmpi = item;
+                                    this.drugItem = item;
                                     break;
                                 }
                             }
 
                             if (hasamok == false)
                             {
-                                this.tmpi = new Item();
-                                this.tmpi.Name = "Amokdust";
-                                this.tmpi.Ammo = 0;
-                                this.tmpi.AmmoPerClip = 0;
-                                this.tmpi.ClipType = ClipType.None;
-                                this.tmpi.WaitBetweenFire = 600;
-                                this.tmpi.FireSound = "@DamageCore\\Revolver";
-                                this.tmpi.ItemType = ItemType.Drug;
-                                this.tmpi.JamChance = 300;
-                                this.tmpi.KeyboardKey = Microsoft.Xna.Framework.Input.Keys.D3;
-                                this.tmpi.Damage = 120;
-                                this.tmpi.DamageDeviation = 5;
-                                this.tmpi.ReloadSound = "@DamageCore\\RevolverLoad";
-                                this.tmpi.Penetration = 1;
+                                this.drugItem = new Item();
+                                this.drugItem.Name = "Amokdust";
+                                this.drugItem.Ammo = 0;
+                                this.drugItem.AmmoPerClip = 0;
+                                this.drugItem.ClipType = ClipType.None;
+                                this.drugItem.WaitBetweenFire = 600;
+                                this.drugItem.FireSound = "@DamageCore\\Revolver";
+                                this.drugItem.ItemType = ItemType.Drug;
+                                this.drugItem.JamChance = 300;
+                                this.drugItem.KeyboardKey = Microsoft.Xna.Framework.Input.Keys.D3;
+                                this.drugItem.Damage = 120;
+                                this.drugItem.DamageDeviation = 5;
+                                this.drugItem.ReloadSound = "@DamageCore\\RevolverLoad";
+                                this.drugItem.Penetration = 1;
 
-                                this.mike.HeldItems.Add(this.tmpi);
+                                this.mike.HeldItems.Add(this.drugItem);
                             }
 
-                            switch (efge[0])
+                            switch (data.Split(',')[0])
                             {
                                 case "leftover2":
                                     if (this.mike.stuff_amokleftover2 == true)
                                     {
                                         this.mike.stuff_amokleftover2 = false;
-                                        this.tmpi.GiveAmmo(1);
+                                        this.drugItem.GiveAmmo(1);
                                         this.mike.DamageGame.Modules["DamageCore"].Sounds["Hand"].Play();
-                                        string kjyjh = "THERE IS REMNANTS OF\nAMOK DUST";
-                                        string[] ertg = kjyjh.Split(',');
-                                        this.mike.speech = ertg;
+                                        this.mike.speech = "THERE IS REMNANTS OF\nAMOK DUST".Split(',');
                                         this.mike.speechCount = 0;
 
-                                        var uu = this.Ticker;
-                                        ((uu.Layers["DIcons"].Actors["3"]) as SpriteActor).Visible = true;
+                                        (this.Ticker.Layers["DIcons"].Actors["3"] as SpriteActor).Visible = true;
                                     }
 
                                     break;
@@ -850,14 +776,11 @@ namespace Damage
                                     {
                                         this.mike.stuff_amokleftover = false;
                                         this.mike.DamageGame.Modules["DamageCore"].Sounds["Hand"].Play();
-                                        this.tmpi.GiveAmmo(1);
-                                        string moop = "THERE IS REMNANTS OF\nAMOK DUST IN PUKE.\nBETTER TO COLLECT IT FOR BETTER USE.";
-                                        string[] efgee = moop.Split(',');
-                                        this.mike.speech = efgee;
+                                        this.drugItem.GiveAmmo(1);
+                                        this.mike.speech = "THERE IS REMNANTS OF\nAMOK DUST IN PUKE.\nBETTER TO COLLECT IT FOR BETTER USE.".Split(',');
                                         this.mike.speechCount = 0;
 
-                                        var uu = this.Ticker;
-                                        ((uu.Layers["DIcons"].Actors["3"]) as SpriteActor).Visible = true;
+                                        (this.Ticker.Layers["DIcons"].Actors["3"] as SpriteActor).Visible = true;
 
                                     }
 
@@ -868,8 +791,6 @@ namespace Damage
 
                         case "kamikaze":
 
-                            string[] efg = data.Split(',');
-
                             bool haskamikaze = false;
 
                             foreach (Item item in this.mike.HeldItems)
@@ -877,45 +798,42 @@ namespace Damage
                                 if (item.Name == "Kamikaze")
                                 {
                                     haskamikaze = true;
-                                    this.tmpi = item;
+                                    this.drugItem = item;
                                     break;
                                 }
                             }
 
                             if (haskamikaze == false)
                             {
-                                this.tmpi = new Item();
-                                this.tmpi.Name = "Kamikaze";
-                                this.tmpi.Ammo = 0;
-                                this.tmpi.AmmoPerClip = 0;
-                                this.tmpi.ClipType = ClipType.None;
-                                this.tmpi.WaitBetweenFire = 600;
-                                this.tmpi.FireSound = "@DamageCore\\Revolver";
-                                this.tmpi.ItemType = ItemType.Drug;
-                                this.tmpi.JamChance = 300;
-                                this.tmpi.KeyboardKey = Microsoft.Xna.Framework.Input.Keys.D4;
-                                this.tmpi.Damage = 120;
-                                this.tmpi.DamageDeviation = 5;
-                                this.tmpi.ReloadSound = "@DamageCore\\RevolverLoad";
-                                this.tmpi.Penetration = 1;
+                                this.drugItem = new Item();
+                                this.drugItem.Name = "Kamikaze";
+                                this.drugItem.Ammo = 0;
+                                this.drugItem.AmmoPerClip = 0;
+                                this.drugItem.ClipType = ClipType.None;
+                                this.drugItem.WaitBetweenFire = 600;
+                                this.drugItem.FireSound = "@DamageCore\\Revolver";
+                                this.drugItem.ItemType = ItemType.Drug;
+                                this.drugItem.JamChance = 300;
+                                this.drugItem.KeyboardKey = Microsoft.Xna.Framework.Input.Keys.D4;
+                                this.drugItem.Damage = 120;
+                                this.drugItem.DamageDeviation = 5;
+                                this.drugItem.ReloadSound = "@DamageCore\\RevolverLoad";
+                                this.drugItem.Penetration = 1;
 
-                                this.mike.HeldItems.Add(this.tmpi);
+                                this.mike.HeldItems.Add(this.drugItem);
                             }
 
-                            switch (efg[0])
+                            switch (data.Split(',')[0])
                             {
                                 case "sexbar":
                                     if (this.mike.stuff_baralcohol == true)
                                     {
                                         this.mike.stuff_baralcohol = false;
-                                        this.tmpi.GiveAmmo(5);
-                                        string poop = "most drinks are crap\nfive bottles of booze brawl";
-                                        string[] efgff = poop.Split(',');
-                                        this.mike.speech = efgff;
+                                        this.drugItem.GiveAmmo(5);
+                                        this.mike.speech = "most drinks are crap\nfive bottles of booze brawl".Split(',');
                                         this.mike.speechCount = 0;
 
-                                        var uu = this.Ticker;
-                                        ((uu.Layers["DIcons"].Actors["4"]) as SpriteActor).Visible = true;
+                                        (this.Ticker.Layers["DIcons"].Actors["4"] as SpriteActor).Visible = true;
                                     }
 
                                     break;
@@ -923,15 +841,12 @@ namespace Damage
                                     if (this.mike.stuff_kamileftover == true)
                                     {
                                         this.mike.stuff_kamileftover = false;
-                                        this.tmpi.GiveAmmo(3);
+                                        this.drugItem.GiveAmmo(3);
                                         this.mike.DamageGame.Modules["DamageCore"].Sounds["Hand"].Play();
-                                        string laa = "I CAN SMELL REMNANTS OF\nKAMIKAZE DRUG IN HIS BLOOD.\nI TAKE THE RARE SHIT TO MY SYRINGE.";
-                                        string[] sdf = laa.Split(',');
-                                        this.mike.speech = sdf;
+                                        this.mike.speech = "I CAN SMELL REMNANTS OF\nKAMIKAZE DRUG IN HIS BLOOD.\nI TAKE THE RARE SHIT TO MY SYRINGE.".Split(',');
                                         this.mike.speechCount = 0;
 
-                                        var uu = this.Ticker;
-                                        ((uu.Layers["DIcons"].Actors["4"]) as SpriteActor).Visible = true;
+                                        (this.Ticker.Layers["DIcons"].Actors["4"] as SpriteActor).Visible = true;
                                     }
 
                                     break;
@@ -943,21 +858,19 @@ namespace Damage
                         // the menu's starting state: 0 for the ammo list, 8 for the drug list.
                         case "vmachine":
 
-                            string[] aaq = data.Split(',');
-
-                            switch (aaq[0])
+                            switch (data.Split(',')[0])
                             {
                                 case "ammo":
 
                                     this.mike.DamageGame.Modules["DamageCore"].Sounds["TextScroll"].Play();
 
-                                    string hafjgjh = "\n*  VENDING MACHINE!  *\n\n   Item name      cost\n   ---------      ----\n1) .357 Mag x 24    54\n2) 12-Gauge x 8     58\n3) 7.62mm x 200    498\n4) Skidmark panties  2\n5) Rusty dildo       5\n\n   Choose your item\n";
+                                    string ammoMenuText = "\n*  VENDING MACHINE!  *\n\n   Item name      cost\n   ---------      ----\n1) .357 Mag x 24    54\n2) 12-Gauge x 8     58\n3) 7.62mm x 200    498\n4) Skidmark panties  2\n5) Rusty dildo       5\n\n   Choose your item\n";
 
                                     Scene monitoring = base.Modules["DamageCore"].Scenes["Scanlines"];
                                     TextActor textmonitor = monitoring.Layers["Screen"].Actors["screentext"] as TextActor;
                                     SpriteActor backmonitor = monitoring.Layers["Screen"].Actors["screenback"] as SpriteActor;
 
-                                    textmonitor.Text = hafjgjh;
+                                    textmonitor.Text = ammoMenuText;
                                     backmonitor.X = 240;
                                     backmonitor.Y = 180;
 
@@ -975,13 +888,13 @@ namespace Damage
 
                                     this.mike.DamageGame.Modules["DamageCore"].Sounds["TextScroll"].Play();
 
-                                    string dalks = "\n*  VENDING MACHINE!  *\n\n   Item name      cost\n   ---------      ----\n1) Colorize         10\n2) Think            58\n3) Happy face       98\n4) Randomize       120\n5) Kamikaze        459\n\n    OUT OF ORDER!\n";
+                                    string drugMenuText = "\n*  VENDING MACHINE!  *\n\n   Item name      cost\n   ---------      ----\n1) Colorize         10\n2) Think            58\n3) Happy face       98\n4) Randomize       120\n5) Kamikaze        459\n\n    OUT OF ORDER!\n";
 
                                     Scene monitoring1 = base.Modules["DamageCore"].Scenes["Scanlines"];
                                     TextActor textmonitor1 = monitoring1.Layers["Screen"].Actors["screentext"] as TextActor;
                                     SpriteActor backmonitor1 = monitoring1.Layers["Screen"].Actors["screenback"] as SpriteActor;
 
-                                    textmonitor1.Text = dalks;
+                                    textmonitor1.Text = drugMenuText;
                                     backmonitor1.X = 270;
                                     backmonitor1.Y = 180;
 
@@ -1002,9 +915,7 @@ namespace Damage
                         // stays unset, and the icon defaults to icon2 and F2.
                         case "gun":
 
-                            string[] qwe = data.Split(',');
-
-                            switch (qwe[0])
+                            switch (data.Split(',')[0])
                             {
                                 case "m60toilet":
                                     if (this.mike.stuff_m60b == true)
@@ -1042,21 +953,19 @@ namespace Damage
 
                                             this.mike.HeldItems.Add(extraitem);
 
-                                            var uu = this.Ticker;
-                                            var dd = uu.Layers["WIcons"].Actors["icon2"] as SpriteActor;
-                                            var dd2 = uu.Layers["WIcons"].Actors["F2"] as SpriteActor;
-                                            if (this.mike.mike_guns == 2) { dd = uu.Layers["WIcons"].Actors["icon3"] as SpriteActor; dd2 = uu.Layers["WIcons"].Actors["F3"] as SpriteActor; }
-                                            if (this.mike.mike_guns == 3) { dd = uu.Layers["WIcons"].Actors["icon4"] as SpriteActor; dd2 = uu.Layers["WIcons"].Actors["F4"] as SpriteActor; }
-                                            dd.GraphicName = "@Mike_Machinegun\\Icon";
-                                            dd.Visible = true;
-                                            dd2.Visible = true;
+                                            var ticker = this.Ticker;
+                                            var gunIcon = ticker.Layers["WIcons"].Actors["icon2"] as SpriteActor;
+                                            var keyIcon = ticker.Layers["WIcons"].Actors["F2"] as SpriteActor;
+                                            if (this.mike.mike_guns == 2) { gunIcon = ticker.Layers["WIcons"].Actors["icon3"] as SpriteActor; keyIcon = ticker.Layers["WIcons"].Actors["F3"] as SpriteActor; }
+                                            if (this.mike.mike_guns == 3) { gunIcon = ticker.Layers["WIcons"].Actors["icon4"] as SpriteActor; keyIcon = ticker.Layers["WIcons"].Actors["F4"] as SpriteActor; }
+                                            gunIcon.GraphicName = "@Mike_Machinegun\\Icon";
+                                            gunIcon.Visible = true;
+                                            keyIcon.Visible = true;
                                             // The count goes up only after the key and icon are
                                             // chosen, so the next gun takes the next slot.
                                             this.mike.mike_guns++;
 
-                                            string charka = "THERE IS A MACHINE GUN\nIN THE GUITAR CASE.\nMUST BE MY LUCKY DAY!";
-                                            string[] onakk = charka.Split(',');
-                                            this.mike.speech = onakk;
+                                            this.mike.speech = "THERE IS A MACHINE GUN\nIN THE GUITAR CASE.\nMUST BE MY LUCKY DAY!".Split(',');
                                             this.mike.speechCount = 0;
                                         }
 
@@ -1091,19 +1000,17 @@ namespace Damage
 
                                             this.mike.HeldItems.Add(extraitem);
 
-                                            var uu = this.Ticker;
-                                            var dd = uu.Layers["WIcons"].Actors["icon2"] as SpriteActor;
-                                            var dd2 = uu.Layers["WIcons"].Actors["F2"] as SpriteActor;
-                                            if (this.mike.mike_guns == 2) { dd = uu.Layers["WIcons"].Actors["icon3"] as SpriteActor; dd2 = uu.Layers["WIcons"].Actors["F3"] as SpriteActor; }
-                                            if (this.mike.mike_guns == 3) { dd = uu.Layers["WIcons"].Actors["icon4"] as SpriteActor; dd2 = uu.Layers["WIcons"].Actors["F4"] as SpriteActor; }
-                                            dd.GraphicName = "@Mike_Shotgun\\Icon";
-                                            dd.Visible = true;
-                                            dd2.Visible = true;
+                                            var ticker = this.Ticker;
+                                            var gunIcon = ticker.Layers["WIcons"].Actors["icon2"] as SpriteActor;
+                                            var keyIcon = ticker.Layers["WIcons"].Actors["F2"] as SpriteActor;
+                                            if (this.mike.mike_guns == 2) { gunIcon = ticker.Layers["WIcons"].Actors["icon3"] as SpriteActor; keyIcon = ticker.Layers["WIcons"].Actors["F3"] as SpriteActor; }
+                                            if (this.mike.mike_guns == 3) { gunIcon = ticker.Layers["WIcons"].Actors["icon4"] as SpriteActor; keyIcon = ticker.Layers["WIcons"].Actors["F4"] as SpriteActor; }
+                                            gunIcon.GraphicName = "@Mike_Shotgun\\Icon";
+                                            gunIcon.Visible = true;
+                                            keyIcon.Visible = true;
                                             this.mike.mike_guns++;
 
-                                            string lpfkla = "There is a rusty PUMP SHOTGUN\nin the thrash bin.\nMmm, I love the smell of\nrotten sauerkraut.";
-                                            string[] loepz = lpfkla.Split('!');
-                                            this.mike.speech = loepz;
+                                            this.mike.speech = "There is a rusty PUMP SHOTGUN\nin the thrash bin.\nMmm, I love the smell of\nrotten sauerkraut.".Split('!');
                                             this.mike.speechCount = 0;
                                         }
 
@@ -1126,14 +1033,14 @@ namespace Damage
                         // tilePoint gets the second. tilePoint.Y must be at least 1.
                         case "door":
 
-                            string[] qwe2 = data.Split(',');
-                            short xz2 = short.Parse(qwe2[0]);
-                            short yz2 = short.Parse(qwe2[1]);
-                            xz2--;
-                            yz2--;
+                            string[] doorparts = data.Split(',');
+                            short topFrame = short.Parse(doorparts[0]);
+                            short bottomFrame = short.Parse(doorparts[1]);
+                            topFrame--;
+                            bottomFrame--;
 
-                            tiles.Map[tilePoint.X, tilePoint.Y - 1].FrameIndex = xz2;
-                            tiles.Map[tilePoint.X, tilePoint.Y].FrameIndex = yz2;
+                            tiles.Map[tilePoint.X, tilePoint.Y - 1].FrameIndex = topFrame;
+                            tiles.Map[tilePoint.X, tilePoint.Y].FrameIndex = bottomFrame;
                             break;
 
                         // data is "scene,x,y,ExitMotion". The player is frozen at once, and the
@@ -1301,7 +1208,7 @@ namespace Damage
             // Resets elapsed time after the long load, so the fade-in below starts from a fresh
             // frame time.
             base.ResetElapsedTime();
-            startScene.FadeIn(InterpolationMethod.Linear, new TimeSpan(0, 0, 0, 0, 500));
+            startScene.FadeIn(InterpolationMethod.Linear, new TimeSpan(0, 0, 0, 0, sceneFadeMilliseconds));
 
             coreMod.Scenes["HudTicker"].Activate();
             coreMod.Scenes["HudCounter"].Activate();
