@@ -27,10 +27,10 @@ namespace Damage {
 		public Scene scanlines;
 		public MiniTimer hiTimer = new MiniTimer(true, 2000);
 		bool ready, readyout;
-		public MiniTimer eTimer = new MiniTimer(true, 2000);
+		public MiniTimer exitTimer = new MiniTimer(true, 2000);
 		int cucount;
 		bool loadhi = true;
-		int c = 21;
+		int newIndex = 21;
 		Game game;
 		int startc = 2;
 		float speed = 0.06f;
@@ -72,9 +72,6 @@ namespace Damage {
 			roomOffset.Y = -412.0f;
 
 
-			Rectangle source = new Rectangle(0, 300, 1280, 200);
-
-
 
 			zoomRange.Start = Vector2.One;
 			zoomRange.End = totalZoom2;
@@ -94,7 +91,7 @@ namespace Damage {
 			base.Update(state);
 			int centerX = Game.Project.ScreenResolution.Width  / 2;
 			int centerY = Game.Project.ScreenResolution.Height / 2;
-			if (eTimer.Enabled && eTimer.IntervalReached && readyout)
+			if (exitTimer.Enabled && exitTimer.IntervalReached && readyout)
 			{
 				game.likewindow = true;
 				base.Game.Exit();
@@ -133,8 +130,7 @@ namespace Damage {
 				zoomCurrent = 1;
 				roomOffset.X = 0.0f;	
 				roomOffset.Y = 0.0f;
-				Color col = new Color(255, 255, 255, 255);
-				scanlines.Color = col;
+				scanlines.Color = new Color(255, 255, 255, 255);
 				
 				scanlines.Visible = true;
 
@@ -241,18 +237,18 @@ namespace Damage {
 				int i = 0;
 				
 				//Add New Submit
-				DMGHighscore hs2 = new DMGHighscore();
-				hs2.Name = "";
+				DMGHighscore newEntry = new DMGHighscore();
+				newEntry.Name = "";
 				// The kill count plus one is stored, e.g. 41 kills are shown as 00042.
-				hs2.Score = (game.Counter.Kills + 1);
-				hs2.Souls = 0;
+				newEntry.Score = (game.Counter.Kills + 1);
+				newEntry.Souls = 0;
 				// Finds the first slot with a strictly lower score, so an equal older score stays
 				// above the new one. Reaching index 20 picks the last slot whatever its score.
 				foreach (var item in HighscoreList)
 				{
-					if(item.Score < hs2.Score || i == 20)
+					if(item.Score < newEntry.Score || i == 20)
 					{
-						c = i;
+						newIndex = i;
 						break;
 					}
 					i++;
@@ -260,13 +256,13 @@ namespace Damage {
 				
 				// The last slot is overwritten instead of inserted into. Otherwise the insert
 				// would push the table past 21 rows.
-				if(c != 20)
-				HighscoreList.Insert(c,hs2);
+				if(newIndex != 20)
+				HighscoreList.Insert(newIndex,newEntry);
 				else
 				{
-					HighscoreList[c].Name = hs2.Name;
-					HighscoreList[c].Score = hs2.Score;
-					HighscoreList[c].Souls = hs2.Souls;
+					HighscoreList[newIndex].Name = newEntry.Name;
+					HighscoreList[newIndex].Score = newEntry.Score;
+					HighscoreList[newIndex].Souls = newEntry.Souls;
 				}
 					
 				// Keeps the table at 21 rows (01 to 20 plus the "XX." row) after an insert.
@@ -277,19 +273,19 @@ namespace Damage {
 				
 				foreach (var item in HighscoreList)
 				{		
-					TextActor numthron = ((Actor)text).ShallowCopy(true) as TextActor;
+					TextActor rowNumber = ((Actor)text).ShallowCopy(true) as TextActor;
 					if(i != 21)
-					numthron.Text = i.ToString("00") + ".";
+					rowNumber.Text = i.ToString("00") + ".";
 					else
-					numthron.Text = "XX.";
-					numthron.X = 103.0f;
-					numthron.Y = 44 + (i * 10);
-					Layers["Background"].Actors.Add(numthron);
-					Layers["light"].Actors.Add(numthron);
+					rowNumber.Text = "XX.";
+					rowNumber.X = 103.0f;
+					rowNumber.Y = 44 + (i * 10);
+					Layers["Background"].Actors.Add(rowNumber);
+					Layers["light"].Actors.Add(rowNumber);
 					TextActor nick = ((Actor)text).ShallowCopy(true) as TextActor;
 					// Only the new entry's name actor is called "high". The typing, Delete,
 					// Backspace and Enter handlers find it by that name in both layers.
-					if(i == c+1)
+					if(i == newIndex+1)
 						nick.Name = "high";
 					nick.Text = item.Name;
 					nick.X = 127.0f;
@@ -315,8 +311,8 @@ namespace Damage {
 
 				// The cursor sits 8 pixels per character after x = 128, e.g. a 5-character name
 				// puts it at 168.
-				Layers["Background"].Actors["cursor"].X = 188 + (hs2.Name.Length * 8) - 60;
-				Layers["Background"].Actors["cursor"].Y = 44 + ((c+1) * 10);
+				Layers["Background"].Actors["cursor"].X = 188 + (newEntry.Name.Length * 8) - 60;
+				Layers["Background"].Actors["cursor"].Y = 44 + ((newIndex+1) * 10);
 				ready = true;
 			}
 			
@@ -334,14 +330,14 @@ namespace Damage {
 			}
 
 			
-				// Everything from here to Enter indexes HighscoreList[c]. These handlers only act
+				// Everything from here to Enter indexes HighscoreList[newIndex]. These handlers only act
 				// while ready is set, and ready is set only after the table is built.
 				if(keyboard.IsKeyPressed(Keys.Delete) && ready)
 				{
-					HighscoreList[c].Name = "";
-					Layers["Background"].Actors["high"].TextActor.Text = HighscoreList[c].Name;
-					Layers["light"].Actors["high"].TextActor.Text = HighscoreList[c].Name;
-					Layers["Background"].Actors["cursor"].X = 188 + (HighscoreList[c].Name.Length * 8) - 60;
+					HighscoreList[newIndex].Name = "";
+					Layers["Background"].Actors["high"].TextActor.Text = HighscoreList[newIndex].Name;
+					Layers["light"].Actors["high"].TextActor.Text = HighscoreList[newIndex].Name;
+					Layers["Background"].Actors["cursor"].X = 188 + (HighscoreList[newIndex].Name.Length * 8) - 60;
 				}
 			
 
@@ -350,62 +346,62 @@ namespace Damage {
 				if( chars.Count != 0 ) {
 					// Names are capped at 19 characters. Only the first pressed key per update is
 					// taken, and only letters and digits.
-					if(ready && HighscoreList[c].Name.Length < 19){
+					if(ready && HighscoreList[newIndex].Name.Length < 19){
 						if(chars[ 0 ].ToString().Length == 1) {
 							if ((chars[ 0 ] >= '0' && chars[ 0 ] <= '9') || (chars[ 0 ] >= 'A' && chars[ 0 ] <= 'Z'))	{
-								HighscoreList[c].Name += chars[ 0 ].ToString();
-								Layers["Background"].Actors["high"].TextActor.Text = HighscoreList[c].Name;
-								Layers["light"].Actors["high"].TextActor.Text = HighscoreList[c].Name;
-								Layers["Background"].Actors["cursor"].X = 188 + (HighscoreList[c].Name.Length * 8) - 60;
+								HighscoreList[newIndex].Name += chars[ 0 ].ToString();
+								Layers["Background"].Actors["high"].TextActor.Text = HighscoreList[newIndex].Name;
+								Layers["light"].Actors["high"].TextActor.Text = HighscoreList[newIndex].Name;
+								Layers["Background"].Actors["cursor"].X = 188 + (HighscoreList[newIndex].Name.Length * 8) - 60;
 							}
 						}else {
 						if(chars[ 0 ].ToString().Length == 2 && chars[ 0 ].ToString()[ 0 ] == 'D') {
 							if (char.IsNumber(chars[ 0 ]) || char.IsLetter(chars[ 0 ]) )	{
-								HighscoreList[c].Name += chars[ 0 ].ToString()[1];
-								Layers["Background"].Actors["high"].TextActor.Text = HighscoreList[c].Name;
-								Layers["light"].Actors["high"].TextActor.Text = HighscoreList[c].Name;
-								Layers["Background"].Actors["cursor"].X = 188 + (HighscoreList[c].Name.Length * 8) - 60;
+								HighscoreList[newIndex].Name += chars[ 0 ].ToString()[1];
+								Layers["Background"].Actors["high"].TextActor.Text = HighscoreList[newIndex].Name;
+								Layers["light"].Actors["high"].TextActor.Text = HighscoreList[newIndex].Name;
+								Layers["Background"].Actors["cursor"].X = 188 + (HighscoreList[newIndex].Name.Length * 8) - 60;
 							}
 						}
 					}
 					}
 				}
 
-				if(keyboard.IsKeyPressed(Keys.Back) && ready && HighscoreList[c].Name.Length > 0)
+				if(keyboard.IsKeyPressed(Keys.Back) && ready && HighscoreList[newIndex].Name.Length > 0)
 				{
-					HighscoreList[c].Name = HighscoreList[c].Name.Remove(HighscoreList[c].Name.Length - 1);
+					HighscoreList[newIndex].Name = HighscoreList[newIndex].Name.Remove(HighscoreList[newIndex].Name.Length - 1);
 
-					Layers["Background"].Actors["high"].TextActor.Text = HighscoreList[c].Name;
-					Layers["light"].Actors["high"].TextActor.Text = HighscoreList[c].Name;
-					Layers["Background"].Actors["cursor"].X = 188 + (HighscoreList[c].Name.Length * 8) - 60;
+					Layers["Background"].Actors["high"].TextActor.Text = HighscoreList[newIndex].Name;
+					Layers["light"].Actors["high"].TextActor.Text = HighscoreList[newIndex].Name;
+					Layers["Background"].Actors["cursor"].X = 188 + (HighscoreList[newIndex].Name.Length * 8) - 60;
 				}
-				if(keyboard.IsKeyPressed(Keys.Space) && ready && HighscoreList[c].Name.Length < 19)
+				if(keyboard.IsKeyPressed(Keys.Space) && ready && HighscoreList[newIndex].Name.Length < 19)
 				{
-					HighscoreList[c].Name += " ";
-					Layers["Background"].Actors["high"].TextActor.Text = HighscoreList[c].Name;
-					Layers["light"].Actors["high"].TextActor.Text = HighscoreList[c].Name;
-					Layers["Background"].Actors["cursor"].X = 188 + (HighscoreList[c].Name.Length * 8) - 60;
+					HighscoreList[newIndex].Name += " ";
+					Layers["Background"].Actors["high"].TextActor.Text = HighscoreList[newIndex].Name;
+					Layers["light"].Actors["high"].TextActor.Text = HighscoreList[newIndex].Name;
+					Layers["Background"].Actors["cursor"].X = 188 + (HighscoreList[newIndex].Name.Length * 8) - 60;
 				}
 				
 				// Enter locks the name and starts the 3-second exit timer checked at the top of
 				// Update.
 				if(keyboard.IsKeyPressed(Keys.Enter) && ready)
 				{
-					eTimer.Stop();
-					eTimer.Reset();
-					eTimer.Interval = 3000;
-					eTimer.Start();
+					exitTimer.Stop();
+					exitTimer.Reset();
+					exitTimer.Interval = 3000;
+					exitTimer.Start();
 					ready = false;
 					readyout = true;
 					
 					// An empty name is replaced with the nickname from the game settings before
 					// saving.
-					if(HighscoreList[c].Name.Length < 1)
+					if(HighscoreList[newIndex].Name.Length < 1)
 					{
-						HighscoreList[c].Name = game.Settings.Nick;
-					Layers["Background"].Actors["high"].TextActor.Text = HighscoreList[c].Name;
-					Layers["light"].Actors["high"].TextActor.Text = HighscoreList[c].Name;
-					Layers["Background"].Actors["cursor"].X = 188 + (HighscoreList[c].Name.Length * 8) - 60;
+						HighscoreList[newIndex].Name = game.Settings.Nick;
+					Layers["Background"].Actors["high"].TextActor.Text = HighscoreList[newIndex].Name;
+					Layers["light"].Actors["high"].TextActor.Text = HighscoreList[newIndex].Name;
+					Layers["Background"].Actors["cursor"].X = 188 + (HighscoreList[newIndex].Name.Length * 8) - 60;
 					}
 					
 					

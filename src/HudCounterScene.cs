@@ -11,8 +11,8 @@ namespace Damage {
 		SpriteActor c1, c2, c3, c4, c5, pressure;
 		bool playmusic;
 		
-		int killcounter, c1step, c2step, c3step, c4step, c5step, speed = 0, pressurevalue = 0, topspeed;
-		long PressPerSec;
+		int killcounter, c1step, c2step, c3step, c4step, c5step, idleUpdates = 0, pressurevalue = 0, rollDelay;
+		long pressureHistory;
 		int memberKills;
 		
 		public override void Load() {
@@ -24,7 +24,7 @@ namespace Damage {
 			c5 =   Parent.Scenes["HudTicker"]["Counter"]["C5"] as SpriteActor;
 			pressure =   Parent.Scenes["HudTicker"]["Counter"]["Pressure"] as SpriteActor;	
 			
-			speed = 0;
+			idleUpdates = 0;
 			pressurevalue = 0;
 			// c5 needs 17 frames to roll one digit. Each sprite holds 170 frames, 10 digits × 17.
 			c5step = 17;
@@ -33,30 +33,26 @@ namespace Damage {
 		}
 		
 		public override void Update(UpdateState state) {
-			// PressPerSec is a bit history, one bit per update. A bit is set while kills are still
+			// pressureHistory is a bit history, one bit per update. A bit is set while kills are still
 			// pending from the Kills setter.
-			PressPerSec <<= 1;
+			pressureHistory <<= 1;
 
 			if( pressurevalue != 0 ) {
 				pressurevalue--;
-				PressPerSec |= 1L;
+				pressureHistory |= 1L;
 			}
 
-			long temp = 0L;
-			temp |= 1L;
-			long res;
+			long mask = 1L;
 
 			int count = 0;
 			int i;
 			// Counts the set bits among the last 60 updates. The count is capped at 29 and used as
 			// the gauge frame.
 			for( i = 0; i < 60; i++ ) {
-				res = PressPerSec & temp;
-
-				if( res != 0L )
+				if( (pressureHistory & mask) != 0L )
 					count++;
 
-				temp <<= 1;
+				mask <<= 1;
 			}
 
 			if( count >= 29 )
@@ -64,25 +60,25 @@ namespace Damage {
 
 			// The more kills are still to be shown, the fewer idle updates there are between roll
 			// steps. For example, 1 pending waits 3 updates, and 4 or more roll every update.
-			int speedkill = Kills - killcounter;
-			if(speedkill == 1)
-			topspeed = 3;
-			if(speedkill == 2)
-			topspeed = 2;
-			if(speedkill == 3)
-			topspeed = 1;
-			if(speedkill == 4)
-			topspeed = 0;
-			if(speedkill == 5)
-			topspeed = 0;
-			if(speedkill > 5)
-			topspeed = 0;
+			int pendingKills = Kills - killcounter;
+			if(pendingKills == 1)
+			rollDelay = 3;
+			if(pendingKills == 2)
+			rollDelay = 2;
+			if(pendingKills == 3)
+			rollDelay = 1;
+			if(pendingKills == 4)
+			rollDelay = 0;
+			if(pendingKills == 5)
+			rollDelay = 0;
+			if(pendingKills > 5)
+			rollDelay = 0;
 			pressure.FrameIndex = count;
 			if(killcounter < Kills)
 			{
-				if(speed >= topspeed)
+				if(idleUpdates >= rollDelay)
 				{
-					speed = 0;
+					idleUpdates = 0;
 					
 					c5.FrameIndex += 1;
 					c5step--;
@@ -141,7 +137,7 @@ namespace Damage {
 							c1.FrameIndex = 0;
 					}
 				}else{
-					speed++;
+					idleUpdates++;
 				}
 			}
 			base.Update(state);

@@ -45,14 +45,14 @@ namespace Damage
         public float headshoteffect = 0.0001f;
         int glow, glowstep;
         /// <summary>
-        /// junkeda..junkedd are the live dose counters written by Brain. junked1..junked4 are
-        /// copies that UpdateBrain refreshes, so the colour logic reads the snapshot rather than
-        /// the live counters.
+        /// drinkDoses..syringeDoses are the live dose counters written by Brain.
+        /// drinkSnapshot..syringeSnapshot are copies that UpdateBrain refreshes, so the colour
+        /// logic reads the snapshot rather than the live counters.
         /// </summary>
-        int junked1, junked2, junked3, junked4, junkeda, junkedb, junkedc, junkedd, junkdelay;
+        int drinkSnapshot, pilsSnapshot, snowSnapshot, syringeSnapshot, drinkDoses, pilsDoses, snowDoses, syringeDoses, junkdelay;
         public bool alertstop = false;
         /// <summary>
-        /// Counts down one step each time the wait timer fires, which is every 1200 ms. Starting
+        /// Counts down one step each time bombTimer fires, which is every 1200 ms. Starting
         /// from 10, it reaches zero after about 12 seconds.
         /// </summary>
         private int bombtime = 10;
@@ -80,13 +80,13 @@ namespace Damage
         ElapsedTimer noiseelapstime = new ElapsedTimer(true, 100);
         ElapsedTimer slowworldelapstime = new ElapsedTimer(true, 5);
         ElapsedTimer fastmikeelapstime = new ElapsedTimer(true, 20);
-        ElapsedTimer wait = new ElapsedTimer(true, 1200);
+        ElapsedTimer bombTimer = new ElapsedTimer(true, 1200);
         /// <summary>
         /// This 20 s interval paces how quickly doses wear off: each counter loses one per
         /// interval.
         /// </summary>
-        ElapsedTimer wait2 = new ElapsedTimer(true, 20000);
-        ElapsedTimer wait3 = new ElapsedTimer(true, 100);
+        ElapsedTimer doseDecayTimer = new ElapsedTimer(true, 20000);
+        ElapsedTimer tickTimer = new ElapsedTimer(true, 100);
 
         public int noiseeffect = 1;
         public float slowworldeffect = 0.0001f;
@@ -96,7 +96,7 @@ namespace Damage
         {
             // combat variables
             braindead = false;
-            junked1 = 0; junked2 = 0; junked3 = 0; junked4 = 0; junkeda = 0; junkedb = 0; junkedc = 0; junkedd = 0;
+            drinkSnapshot = 0; pilsSnapshot = 0; snowSnapshot = 0; syringeSnapshot = 0; drinkDoses = 0; pilsDoses = 0; snowDoses = 0; syringeDoses = 0;
             kamikaze = false;
             junkdelay = 0;
             // brain postpone
@@ -114,8 +114,6 @@ namespace Damage
             
             tickerText = (TextActor)Parent.Actors["TickerText"];
 
-            Color cpink = new Color(148, 233, 50);
-            Color twhite = new Color(255,255,255);
             ((SpriteActor)(Layers["Health"].Actors["brain"])).Color = new Color(0, 128, 255);
 
             // Resets only the animating flag. The ticker text is not touched.
@@ -134,20 +132,20 @@ namespace Damage
             slowworldelapstime.Update(state.GameTime);
             fastmikeelapstime.Update(state.GameTime);
 
-            wait.Update(state.GameTime);
-            wait2.Update(state.GameTime);
-            wait3.Update(state.GameTime);
+            bombTimer.Update(state.GameTime);
+            doseDecayTimer.Update(state.GameTime);
+            tickTimer.Update(state.GameTime);
 
             // The effect updates run every frame. Only the hit fade and the brain logic below are
-            // throttled by wait3.
+            // throttled by tickTimer.
             UpdateDrunkEffect();
             UpdateSlowworldEffect();
             UpdateNoiseEffect();
             UpdateFastMikeEffect();
 
-            if (wait3.Enabled && wait3.IntervalReached)
+            if (tickTimer.Enabled && tickTimer.IntervalReached)
             {
-                wait3.Reset();
+                tickTimer.Reset();
                 // Subtracting 0.1 can leave phit slightly negative. The next tick then snaps it to
                 // zero, and the sprite is hidden once it drops below 0.001.
                 if (phit > 0.001f)
@@ -181,20 +179,20 @@ namespace Damage
         // general death function, ties headshot related stuff to this
         public void Death(float power, float headshotpower, int headshotper)
         {
-            float death = power;
+            float damage = power;
             // headshotper is a percentage: Next(0,100) returns 0..99, so a value of 100 or more
             // always counts as a headshot and 0 never does.
             if (Mathematics.Random.Next(0,100)<headshotper)
             {
-                death = headshotpower;
-                Headshot(death);
+                damage = headshotpower;
+                Headshot(damage);
                 
                 // drunk reduces headshot power, maybe
-                death -= (drunk / 100.0f);
+                damage -= (drunk / 100.0f);
 
-                if (death < power)
+                if (damage < power)
                 {
-                    death = power;
+                    damage = power;
                 }
             }
 
@@ -210,7 +208,7 @@ namespace Damage
             // below 0.02, the player becomes braindead.
             if (facealpha > 0.01f)
             {
-                facealpha -= death;
+                facealpha -= damage;
                 if (facealpha < 0.001f)
                 {
                     facealpha = 0.0f;
@@ -259,22 +257,22 @@ namespace Damage
 
             if (take==1)
             {
-                junkeda+=1;
+                drinkDoses+=1;
             }
 
             if (take == 2)
             {
-                junkedb += 1;
+                pilsDoses += 1;
             }
             
             if (take == 3)
             {
-                junkedc += 1;
+                snowDoses += 1;
             }
 
             if (take == 4)
             {
-                junkedd += 1;
+                syringeDoses += 1;
             }
 
             
@@ -287,41 +285,41 @@ namespace Damage
         {
             if (junkdelay == 1)
             {
-                if (wait2.Enabled && wait2.IntervalReached)
+                if (doseDecayTimer.Enabled && doseDecayTimer.IntervalReached)
                 {
-                    wait2.Reset();
-                    if (junkeda > 0)
+                    doseDecayTimer.Reset();
+                    if (drinkDoses > 0)
                     {
-                        junkeda--;
+                        drinkDoses--;
                     }
 
-                    if (junkedb > 0)
+                    if (pilsDoses > 0)
                     {
-                        junkedb--;
+                        pilsDoses--;
                     }
 
-                    if (junkedc > 0)
+                    if (snowDoses > 0)
                     {
-                        junkedc--;
+                        snowDoses--;
                     }
 
-                    if (junkedd > 0)
+                    if (syringeDoses > 0)
                     {
-                        junkedd--;
+                        syringeDoses--;
                     }
 
                     // While kamikaze, the syringe counter gains 3 per interval after losing 1, so
                     // it keeps growing until the total passes the braindead threshold.
                     if (kamikaze)
                     {
-                        junkedd+=3;
+                        syringeDoses+=3;
                     }
                 }
 
-                junked1 = junkeda;
-                junked2 = junkedb;
-                junked3 = junkedc;
-                junked4 = junkedd;
+                drinkSnapshot = drinkDoses;
+                pilsSnapshot = pilsDoses;
+                snowSnapshot = snowDoses;
+                syringeSnapshot = syringeDoses;
             }
             else
             {
@@ -330,12 +328,12 @@ namespace Damage
 
             if (braindead == false)
             {
-                if (junked1+junked2+junked3+junked4 > 0)
+                if (drinkSnapshot+pilsSnapshot+snowSnapshot+syringeSnapshot > 0)
                 {
                     brainstate = 1;
                     // The target brightness rises by 25 per dose above a base of 128. For example,
                     // 3 doses give 128 + 75 = 203, and 6 or more doses are capped at 255.
-                    braincolormax = 128 + ((junked1+junked2+junked3+junked4)*25);
+                    braincolormax = 128 + ((drinkSnapshot+pilsSnapshot+snowSnapshot+syringeSnapshot)*25);
                     if (braincolormax > 255)
                     {
                         braincolormax = 255;
@@ -353,7 +351,7 @@ namespace Damage
 
                 // The total must exceed 25 doses to kill the brain. One syringe on a clean brain
                 // adds 26 and trips this at once.
-                if (junked1 + junked2 + junked3 + junked4 - 5 > 20)
+                if (drinkSnapshot + pilsSnapshot + snowSnapshot + syringeSnapshot - 5 > 20)
                 {
                     braindead = true;
                 }
@@ -376,7 +374,7 @@ namespace Damage
                                 }
                                 else
                                 {
-                                    glowstep = (junked1 + junked2 + junked3 + junked4)*2;
+                                    glowstep = (drinkSnapshot + pilsSnapshot + snowSnapshot + syringeSnapshot)*2;
                                     glowway = false;
                                 }
                             }
@@ -388,7 +386,7 @@ namespace Damage
                                 }
                                 else
                                 {
-                                    glowstep = (junked1 + junked2 + junked3 + junked4)*2;
+                                    glowstep = (drinkSnapshot + pilsSnapshot + snowSnapshot + syringeSnapshot)*2;
                                     glowway = true;
                                 }
                             }
@@ -400,16 +398,16 @@ namespace Damage
                     }
                 }
                 // brain red state
-                int jmath = (junked1+junked4)*16;
-                if (jmath == 0)
+                int redDivisor = (drinkSnapshot+syringeSnapshot)*16;
+                if (redDivisor == 0)
                 {
                     braincolorr = braincolorr + braincolor;
                 }
                 else
                 {
-                    if (junked2 >= (junked1 + junked4))
+                    if (pilsSnapshot >= (drinkSnapshot + syringeSnapshot))
                     {
-                        braincolorr = braincolorr + (braincolor / jmath);
+                        braincolorr = braincolorr + (braincolor / redDivisor);
                     }
                     else
                     {
@@ -418,13 +416,13 @@ namespace Damage
                 }
                 
                 // brain green state
-                if (junked2 < junked1)
+                if (pilsSnapshot < drinkSnapshot)
                 {
                     braincolorg = braincolorg + braincolor;
                 }
                 else
                 {
-                    if (junked2 < junked3)
+                    if (pilsSnapshot < snowSnapshot)
                     {
                         braincolorg = braincolorg + braincolor - 205;
                     }
@@ -434,7 +432,7 @@ namespace Damage
                 }
 
                 // brain blue state
-                if ((junked1 + junked2 + junked3) < junked4)
+                if ((drinkSnapshot + pilsSnapshot + snowSnapshot) < syringeSnapshot)
                 {
                     braincolorb = braincolorb + braincolor;
                 }
@@ -495,9 +493,9 @@ namespace Damage
                 sa.Visible = false;
             }
             
-            if (wait.Enabled && wait.IntervalReached)
+            if (bombTimer.Enabled && bombTimer.IntervalReached)
             {
-                wait.Reset();
+                bombTimer.Reset();
                 if (bombtime>0)
                 {
                     bombtime--;
@@ -784,7 +782,7 @@ namespace Damage
             noiseeffectstart = 50;
             // This checks the snapshot, not the live counters, so a dose taken within the same 100
             // ms tick can still count as a clean brain.
-            if (junked1 == 0 && junked2 == 0 && junked3 == 0 && junked4 == 0)
+            if (drinkSnapshot == 0 && pilsSnapshot == 0 && snowSnapshot == 0 && syringeSnapshot == 0)
             {
                 Brain(4);
                 Brain(4);
