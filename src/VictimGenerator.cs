@@ -17,8 +17,8 @@ namespace Damage
         private int[] StartDelaysMax;
         private bool StartDelayTimerSet;
         private int memberWaveState;
-        private MiniTimer iTimer = new MiniTimer(false, 0);
-        private MiniTimer gTimer = new MiniTimer(true, 0);
+        private MiniTimer spawnTimer = new MiniTimer(false, 0);
+        private MiniTimer groupTimer = new MiniTimer(true, 0);
 
         #region Properties
         public System.Collections.Generic.List<Wave> StartWaves = new System.Collections.Generic.List<Wave>();
@@ -27,7 +27,7 @@ namespace Damage
         #endregion
 
         private WaveVictim Victim;
-        private WaveVictimTile StopTile;
+        private WaveVictimTile VictimTile;
 
 
         public VictimGenerator(Game game)
@@ -101,23 +101,23 @@ namespace Damage
                 wave = 1;
             this.StartTriggers[wave - 1] = starttrigger;
         }
-        public void AddVictimToMiddleWave(int wave, WaveVictim vtype)
+        public void AddVictimToMiddleWave(int wave, WaveVictim waveVictim)
         {
             if (wave > 5 || wave < 1)
                 wave = 1;
-            this.MiddleWaves[wave - 1].AddWaveVictimToWave(vtype);
+            this.MiddleWaves[wave - 1].AddWaveVictimToWave(waveVictim);
         }
-        public void AddVictimToStartWave(int wave, WaveVictim vtype)
+        public void AddVictimToStartWave(int wave, WaveVictim waveVictim)
         {
             if (wave > 5 || wave < 1)
                 wave = 1;
-            this.StartWaves[wave - 1].AddWaveVictimToWave(vtype);
+            this.StartWaves[wave - 1].AddWaveVictimToWave(waveVictim);
         }
-        public void AddVictimToEndWave(int wave, WaveVictim vtype)
+        public void AddVictimToEndWave(int wave, WaveVictim waveVictim)
         {
             if (wave > 5 || wave < 1)
                 wave = 1;
-            this.EndWaves[wave - 1].AddWaveVictimToWave(vtype);
+            this.EndWaves[wave - 1].AddWaveVictimToWave(waveVictim);
         }
 
         /// <summary>Use this to determine if we can spawn a new victim yet. Returns true if it's time</summary>
@@ -140,7 +140,7 @@ namespace Damage
                 else
                 {
                     // We need a clear stop tile 
-                    this.StopTile = this.Victim.VictimTile;
+                    this.VictimTile = this.Victim.VictimTile;
                     return true;
                 }
             }
@@ -152,14 +152,14 @@ namespace Damage
                 if (this.StartDelayTimerSet == false)
                 {
                     // We set the random start delay in the middle wave
-                    this.iTimer.Interval = Kitae.Mathematics.Random.Next(this.StartDelaysMin[this.WaveIn], this.StartDelaysMax[this.WaveIn]);
-                    this.iTimer.Start();
+                    this.spawnTimer.Interval = Kitae.Mathematics.Random.Next(this.StartDelaysMin[this.WaveIn], this.StartDelaysMax[this.WaveIn]);
+                    this.spawnTimer.Start();
                     this.StartDelayTimerSet = true;
                 }
 
-                // iTimer spaces single victims and gTimer adds the pause between groups. Both must
-                // have elapsed.
-                if (this.iTimer.IntervalReached && this.gTimer.IntervalReached)
+                // spawnTimer spaces single victims and groupTimer adds the pause between groups.
+                // Both must have elapsed.
+                if (this.spawnTimer.IntervalReached && this.groupTimer.IntervalReached)
                 {
                     this.Victim = this.MiddleWaves[this.WaveIn].GetWaveVictimFromWave();
                     if (this.Victim == null)
@@ -172,17 +172,17 @@ namespace Damage
                     }
                     else
                     {
-                        this.StopTile = this.Victim.VictimTile;
-                        this.iTimer.Interval = Kitae.Mathematics.Random.Next(this.Victim.IntervalMin, this.Victim.IntervalMax);
-                        this.iTimer.Start();
+                        this.VictimTile = this.Victim.VictimTile;
+                        this.spawnTimer.Interval = Kitae.Mathematics.Random.Next(this.Victim.IntervalMin, this.Victim.IntervalMax);
+                        this.spawnTimer.Start();
                         // Victim.Group victims spawn before each group pause. Example: with Group
-                        // 3 the counter goes 0 to 1, then 1 to 2, then at 2 starts gTimer and
+                        // 3 the counter goes 0 to 1, then 1 to 2, then at 2 starts groupTimer and
                         // resets, giving three victims per group. A Group of 1 or less pauses
                         // after every victim.
                         if (this.group >= this.Victim.Group - 1)
                         {
-                            this.gTimer.Interval = Kitae.Mathematics.Random.Next(this.Victim.GroupIntervalMin, this.Victim.GroupIntervalMax);
-                            this.gTimer.Start();
+                            this.groupTimer.Interval = Kitae.Mathematics.Random.Next(this.Victim.GroupIntervalMin, this.Victim.GroupIntervalMax);
+                            this.groupTimer.Start();
                             this.group = 0;
                         }
                         else this.group++;
@@ -195,90 +195,90 @@ namespace Damage
         /// <summary>Get victim object to add to scene </summary>
         public VictimActor GetVictim()
         {
-            // Builds an actor from the Victim and StopTile set by the last TimeToGetVictim call
+            // Builds an actor from the Victim and VictimTile set by the last TimeToGetVictim call
             // that returned true. Direction follows the stop tile relative to the start tile, and
             // equal columns keep RunRight.
-            ActorCommand adir = ActorCommand.RunRight;
+            ActorCommand direction = ActorCommand.RunRight;
             if (this.Victim == null)
                 return null;
-            int havestop = this.StopTile.VictimStopTileX;
-            if (this.StopTile.VictimStopTileX > this.StopTile.VictimStartTileX)
-                adir = ActorCommand.RunRight;
-            if (this.StopTile.VictimStopTileX < this.StopTile.VictimStartTileX)
-                adir = ActorCommand.RunLeft;
+            int stopTileX = this.VictimTile.VictimStopTileX;
+            if (this.VictimTile.VictimStopTileX > this.VictimTile.VictimStartTileX)
+                direction = ActorCommand.RunRight;
+            if (this.VictimTile.VictimStopTileX < this.VictimTile.VictimStartTileX)
+                direction = ActorCommand.RunLeft;
             if (this.Victim.VictimType == VictimType.Police)
-                return new Police(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new Police(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.Sniper)
-                return new Sniper(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new Sniper(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.OldLady)
-                return new OldLady(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new OldLady(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.BusinessMan)
-                return new BusinessMan(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new BusinessMan(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.DiscoPeople1)
-                return new DiscoPeople1(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new DiscoPeople1(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.DiscoPeople2)
-                return new DiscoPeople2(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new DiscoPeople2(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.DiscoPeople3)
-                return new DiscoPeople3(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new DiscoPeople3(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.DiscoPeople4)
-                return new DiscoPeople4(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new DiscoPeople4(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.DiscoPeople5)
-                return new DiscoPeople5(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new DiscoPeople5(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.DiscoPeople6)
-                return new DiscoPeople6(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new DiscoPeople6(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.BarCustomer1)
-                return new BarCustomer1(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new BarCustomer1(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.BarCustomer2)
-                return new BarCustomer2(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new BarCustomer2(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.BarCustomer3)
-                return new BarCustomer3(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new BarCustomer3(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.BarCustomer4)
-                return new BarCustomer4(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new BarCustomer4(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.FatAss1)
-                return new FatAss1(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new FatAss1(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.Wanker1)
-                return new Wanker1(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new Wanker1(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.Porter1)
-                return new Porter1(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new Porter1(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.Teaser1)
-                return new Teaser1(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new Teaser1(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.Producer)
-                return new Producer(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new Producer(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.PamelaAndLeroy)
-                return new PamelaAndLeroy(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new PamelaAndLeroy(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.CameraMan)
-                return new CameraMan(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new CameraMan(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             if (this.Victim.VictimType == VictimType.InfodeskMan)
-                return new InfodeskMan(this.g, adir, havestop, havestop, 0, this.StopTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
+                return new InfodeskMan(this.g, direction, stopTileX, stopTileX, 0, this.VictimTile.VictimStopTileXOffset, this.Victim.VictimSpeech);
             // An unlisted VictimType returns null, the same as when there is no pending victim.
             return null;
         }
         /// <summary>Get victim x tile location</summary>
         public int GetVictimX()
         {
-            // Returns the start tile, not the stop tile. StopTile is null until TimeToGetVictim
+            // Returns the start tile, not the stop tile. VictimTile is null until TimeToGetVictim
             // has first returned true.
-            return this.StopTile.VictimStartTileX;
+            return this.VictimTile.VictimStartTileX;
         }
         /// <summary>Get victim Y tile location</summary>
         public int GetVictimY()
         {
-            return this.StopTile.VictimStartTileY;
+            return this.VictimTile.VictimStartTileY;
         }
         public int GetVictimXOffset()
         {
             // This offset comes from VictimStopTileX1Offset, while GetVictim passes
             // VictimStopTileXOffset to the actor.
-            return this.StopTile.VictimStopTileX1Offset;
+            return this.VictimTile.VictimStopTileX1Offset;
         }
         public int GetVictimYOffset()
         {
             // The +2 and -2 cancel, so the value is drawn from the same span as Next(Y1, Y2).
             // Equal offsets skip the draw.
-            if (this.StopTile.VictimStopTileY1Offset != this.StopTile.VictimStopTileY2Offset)
-                return Kitae.Mathematics.Random.Next(this.StopTile.VictimStopTileY1Offset + 2, this.StopTile.VictimStopTileY2Offset + 2) - 2;
+            if (this.VictimTile.VictimStopTileY1Offset != this.VictimTile.VictimStopTileY2Offset)
+                return Kitae.Mathematics.Random.Next(this.VictimTile.VictimStopTileY1Offset + 2, this.VictimTile.VictimStopTileY2Offset + 2) - 2;
             else
-                return this.StopTile.VictimStopTileY1Offset;
+                return this.VictimTile.VictimStopTileY1Offset;
         }
         public int GetMaxVictim()
         {

@@ -12,23 +12,23 @@ namespace Damage
     public class Wave
     {
 
-        private int victim;
+        private int victimIndex;
      
         public List<WaveVictim> WaveVictims = new List<WaveVictim>();
          private Kitae.ElapsedTimer iTimer = new ElapsedTimer(false);
 
         public Wave()
         {
-            victim = 0;
+            victimIndex = 0;
         }
 
-        public void AddWaveVictimToWave(WaveVictim WV)
+        public void AddWaveVictimToWave(WaveVictim waveVictim)
         {
-            WaveVictims.Add(WV);
+            WaveVictims.Add(waveVictim);
         }
 
         /// <summary>
-        /// Returns the next victim to spawn and counts it, or null when the list is empty or every
+        /// Returns the next victimIndex to spawn and counts it, or null when the list is empty or every
         /// entry has reached its HowManyMax. The cursor never moves back, so a finished wave keeps
         /// returning null.
         /// </summary>
@@ -39,29 +39,29 @@ namespace Damage
             // HowMany is compared with HowManyMax before it is raised, so an entry with HowManyMax
             // 3 is handed out 3 times. An entry with HowManyMax 0 still gets handed out once,
             // because it is only checked after its first draw, and then ends at once.
-            if (WaveVictims[victim].HowMany >= WaveVictims[victim].HowManyMax)
+            if (WaveVictims[victimIndex].HowMany >= WaveVictims[victimIndex].HowManyMax)
             {
-                victim += 1;
-                if (victim < WaveVictims.Count)
+                victimIndex += 1;
+                if (victimIndex < WaveVictims.Count)
                 {
                     // The next entry's first draw is counted here, so it also ends up at exactly
                     // HowManyMax.
-                    WaveVictims[victim].HowMany += 1;
+                    WaveVictims[victimIndex].HowMany += 1;
 
-                    return WaveVictims[victim];
+                    return WaveVictims[victimIndex];
                 }
                 else
                 {
                     // Steps back onto the last valid index so a later call does not index past the
                     // end of the list.
-                    victim -= 1;
+                    victimIndex -= 1;
                     return null;
                 }
             }
             else
             {
-                WaveVictims[victim].HowMany += 1;
-                return WaveVictims[victim];
+                WaveVictims[victimIndex].HowMany += 1;
+                return WaveVictims[victimIndex];
             }
         }
 
@@ -70,7 +70,7 @@ namespace Damage
     public class WaveVictim
     {
         private VictimType memberVictimType;
-        private int membercount;
+        private int memberTileIndex;
         private WaveVictimSpeech memberVictimSpeech;
         private int memberGroupN;
         private int memberGroup;
@@ -102,19 +102,19 @@ namespace Damage
         {
             get
             {
-                int cntr = membercount;
-                if (membercount < memberVictimTiles.Count - 1)
-                    membercount += 1;
+                int index = memberTileIndex;
+                if (memberTileIndex < memberVictimTiles.Count - 1)
+                    memberTileIndex += 1;
                 else
-                    membercount = 0;
-                return memberVictimTiles[cntr];
+                    memberTileIndex = 0;
+                return memberVictimTiles[index];
             }
             // Setting appends a tile rather than replacing one, and it resets the cursor to the
             // first tile.
             set
             {
                 memberVictimTiles.Add(value);
-                membercount = 0;
+                memberTileIndex = 0;
             }
         }
         public WaveVictimSpeech VictimSpeech
