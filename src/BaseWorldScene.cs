@@ -649,9 +649,9 @@ namespace Damage
             scanlines = game.Modules["DamageCore"].Scenes["Scanlines"];
 
 
-            var noiseLayer = scanlines.Layers["Noise"].Actors["noise"];
+            var noiseActor = scanlines.Layers["Noise"].Actors["noise"];
 
-            noiseLayer.Visible = false;
+            noiseActor.Visible = false;
 
             vc = new VictimGenerator(game);
 
@@ -734,15 +734,13 @@ namespace Damage
             {
                 showmap = false;
 
-                var scano = scanlines.Layers["Scanlines"].Actors["Scanlines"] as SpriteActor;
-                scano.FrameIndex = 0;
+                (scanlines.Layers["Scanlines"].Actors["Scanlines"] as SpriteActor).FrameIndex = 0;
 
                 scanlines.Visible = false;
             }
             else
             {
-                var scan = scanlines.Layers["Scanlines"].Actors["Scanlines"] as SpriteActor;
-                scan.FrameIndex = 1;
+                (scanlines.Layers["Scanlines"].Actors["Scanlines"] as SpriteActor).FrameIndex = 1;
 
                 scanlines.Visible = true;
             }
@@ -767,8 +765,7 @@ namespace Damage
                     zoomCurrent = 1.0f;
                     zoomingIn = false;
 
-                    var color = new Color(255, 255, 255, 255);
-                    scanlines.Color = color;
+                    scanlines.Color = new Color(255, 255, 255, 255);
                     scanlines.Visible = true;
 
                     scanlines.Layers["Scanlines"].Visible = true;
@@ -847,9 +844,7 @@ namespace Damage
             EnsureAttributes();
 
             // Raining levels reset the rain camera to the default view on every start.
-            bool IsRaining = Attributes.Get<bool>("IsRaining", false);
-
-            if (IsRaining)
+            if (Attributes.Get<bool>("IsRaining", false))
             {
                 scanlines.Layers["Scanlines"].Visible = false;
 
@@ -1000,10 +995,10 @@ namespace Damage
             // The noise effect value becomes the overlay alpha; it shows only above 1.
             if (game.mike.Ticker.noiseeffect > 1)
             {
-                var inksquiddamage = new Color(255, 255, 255, game.mike.Ticker.noiseeffect);
+                var noiseColor = new Color(255, 255, 255, game.mike.Ticker.noiseeffect);
 
                 var noiseLayer = scanlines.Layers["Noise"];
-                noiseLayer.Color = inksquiddamage;
+                noiseLayer.Color = noiseColor;
 
                 var noiseActor = noiseLayer.Actors["noise"];
 

@@ -59,9 +59,7 @@ namespace Damage
 
             this.roomOffset.X = 0;
             this.roomOffset.Y = -412;
-            
-            Rectangle viewport = new Rectangle(0, 300, 1280, 200);
-                        
+
             zoomRange.Start = Vector2.One;
             zoomRange.End = this.totalZoom2;
 
@@ -85,17 +83,17 @@ namespace Damage
             Size s = this.Game.Project.ScreenResolution;
             int cx = s.Width / 2;
             int cy = this.Game.Project.ScreenResolution.Height / 2;
-            Color c = this["Bomb"].ClearColor;
+            Color bombColor = this["Bomb"].ClearColor;
             // The Bomb overlay loses 5 alpha each frame; from 255 it reaches 0 after 51 frames and
             // is then hidden.
-            if (c.A > 5)
-            { c.A -= 5; }
+            if (bombColor.A > 5)
+            { bombColor.A -= 5; }
             else
             {
-                c.A = 0;
+                bombColor.A = 0;
                 this["Bomb"].Visible = false;
             }
-            this["Bomb"].ClearColor = c;
+            this["Bomb"].ClearColor = bombColor;
             MouseManager mouse = this.Game.Mouse;
             // The mouse is put back at the centre of the screen on every frame.
             Mouse.SetPosition(cx, cy);
@@ -123,8 +121,7 @@ namespace Damage
                 this.roomOffset.X = 0;
                 this.roomOffset.Y = 0;
 
-                Color col = new Color(255, 255, 255, 255);
-                this.scanlines.Color = col;
+                this.scanlines.Color = new Color(255, 255, 255, 255);
                 this.scanlines.Visible = true;
 
                 zoomRange.Start = Vector2.One;

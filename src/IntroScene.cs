@@ -93,7 +93,7 @@ namespace Damage
             KeyboardManager key = Parent.Game.Keyboard;
             if (key.IsKeyPressed(Keys.Escape) == true)
             {
-                ((Game)(Parent.Game)).Exit();
+                Parent.Game.Exit();
             }
 
 

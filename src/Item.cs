@@ -168,10 +168,10 @@ namespace Damage
         /// </summary>
         public ActivateResult Activate(UpdateState state, Game game, Mike owner, BaseWorldScene activeScene)
         {
-            // Pipe ignores ammo and cooldown and fires whenever the owner's State is 0.
+            // Pipe ignores ammo and cooldown and fires whenever the owner is StandingStill.
             if (this.Name == "Pipe")
             {
-                if (owner.State == 0)
+                if (owner.State == ActorState.StandingStill)
                     return ActivateResult.Fired;
                 return ActivateResult.CoolingDown;
             }
@@ -281,7 +281,7 @@ namespace Damage
                 EmitterActor shell = game.Modules["DamageCore"].Actors["Shell"].ShallowCopy() as EmitterActor;
                 shell.Activate();
                 shell.Y = owner.Sprite.Y - 18f;
-                if (owner.Facing == 0)
+                if (owner.Facing == ActorFacing.Right)
                 {
                     shell.X = owner.Sprite.X + 5f;
                     shell.RotationDegrees = 156f;

@@ -5,7 +5,7 @@ namespace Damage
 {
     public class MadScientistSt15 : BaseWorldScene
     {
-        ElapsedTimer playTimer = new ElapsedTimer(true, 1);
+        ElapsedTimer flickerTimer = new ElapsedTimer(true, 1);
         bool light = false;
 
         public override void Load()
@@ -27,12 +27,12 @@ namespace Damage
         {
             base.Update(state);
 
-            playTimer.Update(state.GameTime);
+            flickerTimer.Update(state.GameTime);
 
-            if (playTimer.Enabled && playTimer.IntervalReached)
+            if (flickerTimer.Enabled && flickerTimer.IntervalReached)
             {
-                playTimer.Interval = Mathematics.Random.Next(100, 2000);
-                playTimer.Reset();
+                flickerTimer.Interval = Mathematics.Random.Next(100, 2000);
+                flickerTimer.Reset();
                 // Shows the current flag before flipping it, so the first toggle hides the overlay
                 // because the flag starts false.
                 Layers["Foreground"].Actors["LightMap"].TileMapActor.Visible = light;

@@ -149,7 +149,7 @@ namespace Damage
                         }
                         else if (activeMenuItem == 4)
                         {
-                            ((Game)game).Exit();
+                            game.Exit();
                         }
                     }
                 }

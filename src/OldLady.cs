@@ -21,7 +21,7 @@ namespace Damage
         /// </summary>
         private bool speeched;
         private Game g;
-        private Item tmpi;
+        private Item drugItem;
 
         public OldLady(Game game, ActorCommand startcommand, int stx1, int stx2, int offsetrandom1, int offsetrandom2, WaveVictimSpeech sp)
             : base(game, "@V_OldLady\\Victim")
@@ -88,7 +88,7 @@ namespace Damage
                     if (i.Name == "Amokdust")
                     {
                         has = true;
-                        this.tmpi = i;
+                        this.drugItem = i;
                         break;
                     }
                 }
@@ -96,24 +96,24 @@ namespace Damage
                 {
                     // Same definition as DiscoPeople4. It starts at 0 ammo, so GiveAmmo sets the
                     // count.
-                    this.tmpi = new Item();
-                    this.tmpi.Name = "Amokdust";
-                    this.tmpi.Ammo = 0;
-                    this.tmpi.AmmoPerClip = 0;
-                    this.tmpi.ClipType = ClipType.None;
-                    this.tmpi.WaitBetweenFire = 600;
-                    this.tmpi.FireSound = "@DamageCore\\Revolver";
-                    this.tmpi.ItemType = ItemType.Drug;
-                    this.tmpi.JamChance = 300;
-                    this.tmpi.KeyboardKey = Keys.D3;
-                    this.tmpi.Damage = 120;
-                    this.tmpi.DamageDeviation = 5;
-                    this.tmpi.ReloadSound = "@DamageCore\\RevolverLoad";
-                    this.tmpi.Penetration = 1; 
-                    to.HeldItems.Add(this.tmpi);
+                    this.drugItem = new Item();
+                    this.drugItem.Name = "Amokdust";
+                    this.drugItem.Ammo = 0;
+                    this.drugItem.AmmoPerClip = 0;
+                    this.drugItem.ClipType = ClipType.None;
+                    this.drugItem.WaitBetweenFire = 600;
+                    this.drugItem.FireSound = "@DamageCore\\Revolver";
+                    this.drugItem.ItemType = ItemType.Drug;
+                    this.drugItem.JamChance = 300;
+                    this.drugItem.KeyboardKey = Keys.D3;
+                    this.drugItem.Damage = 120;
+                    this.drugItem.DamageDeviation = 5;
+                    this.drugItem.ReloadSound = "@DamageCore\\RevolverLoad";
+                    this.drugItem.Penetration = 1; 
+                    to.HeldItems.Add(this.drugItem);
                 }
                 // Each search adds 3 units and 667 cash.
-                this.tmpi.GiveAmmo(3);
+                this.drugItem.GiveAmmo(3);
                 this.Ticker.Cash += 667;
 
                 to.DamageGame.Modules["DamageCore"].Sounds["wetblood"].Play();

@@ -39,7 +39,7 @@ namespace Damage {
             // The stop column is drawn at four times the given tile value, so stx2 = 10 with
             // offsetrandom2 = 3 picks 36 to 42, and Update compares it against X as 8 * stoptilex
             // (288 to 336).
-            stoptilex = Mathematics.Random.Next(((int)(stx2 - 1) * 4), ((int)stx2 * 4 + offsetrandom2));
+            stoptilex = Mathematics.Random.Next(((stx2 - 1) * 4), (stx2 * 4 + offsetrandom2));
             if (scommand == ActorCommand.RunLeft) {
                 this.Facing = ActorFacing.Left;
                 this.Command = ActorCommand.RunLeft;

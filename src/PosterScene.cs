@@ -48,7 +48,7 @@ namespace Damage
             KeyboardManager key = Parent.Game.Keyboard;
             if (key.IsKeyPressed(Keys.Escape) == true)
             {
-                ((Game)(Parent.Game)).Exit();
+                Parent.Game.Exit();
             }
 
             if (key.IsKeyPressed(Keys.C) == true)
@@ -76,7 +76,7 @@ namespace Damage
             }
             else if (Pads[0].BPressed == true || Pads[1].BPressed == true || Pads[2].BPressed == true || Pads[3].BPressed == true || Keyboard.IsKeyPressed(Keys.B) == true)
             {
-                ((Game)Game).Exit();
+                Game.Exit();
             }
         }
 

@@ -123,8 +123,8 @@ namespace Damage
 
             Layers["Balloon"].Actors["Back"].Y = sy + 1;
             Layers["Balloon"].Actors["Back"].X = sx + 4;
-            Layers["Balloon"].Actors["Back"].ScaleX = (float)(panelwidth);
-            Layers["Balloon"].Actors["Back"].ScaleY = (float)(panelheight);
+            Layers["Balloon"].Actors["Back"].ScaleX = panelwidth;
+            Layers["Balloon"].Actors["Back"].ScaleY = panelheight;
 
             Layers["Balloon"].Actors["LeftBottom"].Y = sy + panelheight - 2;
             Layers["Balloon"].Actors["LeftBottom"].X = sx;
@@ -258,8 +258,8 @@ namespace Damage
 
             Layers["MikeBalloon"].Actors["Back"].Y = sy + 1;
             Layers["MikeBalloon"].Actors["Back"].X = sx + 4;
-            Layers["MikeBalloon"].Actors["Back"].ScaleX = (float)(panelwidth);
-            Layers["MikeBalloon"].Actors["Back"].ScaleY = (float)(panelheight);
+            Layers["MikeBalloon"].Actors["Back"].ScaleX = panelwidth;
+            Layers["MikeBalloon"].Actors["Back"].ScaleY = panelheight;
 
             Layers["MikeBalloon"].Actors["LeftBottom"].Y = sy + panelheight - 2;
             Layers["MikeBalloon"].Actors["LeftBottom"].X = sx;

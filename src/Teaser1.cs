@@ -20,7 +20,7 @@ namespace Damage {
         int speechCount;
         public Teaser1(Game game, ActorCommand startcommand, int stx1, int stx2, int offsetrandom1, int offsetrandom2, WaveVictimSpeech sp)
             : base(game, @"@V_Teaser1\Victim") {
-            stoptilex = Mathematics.Random.Next((int)stx1 * 4 + offsetrandom1, (int)stx2 * 4 + offsetrandom2);
+            stoptilex = Mathematics.Random.Next(stx1 * 4 + offsetrandom1, stx2 * 4 + offsetrandom2);
             ShotYOffsetHead = 25;
             ShotYOffsetBody = 18;
             speechType = sp.VictimSpeechEnabled;

@@ -176,9 +176,8 @@ namespace Damage
                 scene.Layers["Actors"].Actors.Add(this.Sprite);
             }
 
-            // Despite its name, this value shifts the Y coordinate in the grid-step branches
-            // below.
-            int Xoffset = -11;
+            // Shifts the Y coordinate in the grid-step branches below.
+            int yOffset = -11;
 
             int realX;
             int realY;
@@ -186,7 +185,7 @@ namespace Damage
 
             if (this.Sprite.Attributes.ContainsKey("IsAtWindow") && this.Sprite.Attributes["IsAtWindow"].ToLower() == "true")
             {
-                Xoffset = 0;
+                yOffset = 0;
                 realX = offset.X;
                 realY = offset.Y;
                 // An offset component above 99 is read as a raw pixel offset, with 100 (or 200)
@@ -210,7 +209,7 @@ namespace Damage
                 }
                 else
                 {
-                    this.Sprite.Location = new Vector2(gridSquare.X * 32 + 16 + offset.X * 8, (gridSquare.Y + 1) * 32 + Xoffset + offset.Y * 4);
+                    this.Sprite.Location = new Vector2(gridSquare.X * 32 + 16 + offset.X * 8, (gridSquare.Y + 1) * 32 + yOffset + offset.Y * 4);
                 }
             }
             else
@@ -235,7 +234,7 @@ namespace Damage
                 else
                 {
                     // Example: grid (2,3) with offset (1,2) gives (64+16+8, 128-11+8) = (88, 125).
-                    this.Sprite.Location = new Vector2(gridSquare.X * 32 + 16 + offset.X * 8, (gridSquare.Y + 1) * 32 + Xoffset + offset.Y * 4);
+                    this.Sprite.Location = new Vector2(gridSquare.X * 32 + 16 + offset.X * 8, (gridSquare.Y + 1) * 32 + yOffset + offset.Y * 4);
                 }
             }
 
@@ -284,10 +283,10 @@ namespace Damage
             this.Scene.VictimsLive--;
             if (killedWith.Name == "Pipe")
             {
-                Kitae.Sound loaded = this.DamageGame.FindSound("@DamageCore\\baseballbat");
-                if (loaded != null)
+                Kitae.Sound batSound = this.DamageGame.FindSound("@DamageCore\\baseballbat");
+                if (batSound != null)
                 {
-                    loaded.Play();
+                    batSound.Play();
                 }
             }
         }
@@ -302,37 +301,37 @@ namespace Damage
         {
             // New emitter copies are made on every hit. The brain emitter is only added to the
             // scene for revolver hits and is otherwise discarded.
-            EmitterActor emitter1 = this.Scene.Game.Modules["DamageCore"].Actors["BloodDrop"].ShallowCopy() as EmitterActor;
-            EmitterActor emitter2 = this.Scene.Game.Modules["DamageCore"].Actors["Brain"].ShallowCopy() as EmitterActor;
-            emitter1.Activate();
-            emitter2.Activate();
+            EmitterActor bloodEmitter = this.Scene.Game.Modules["DamageCore"].Actors["BloodDrop"].ShallowCopy() as EmitterActor;
+            EmitterActor brainEmitter = this.Scene.Game.Modules["DamageCore"].Actors["Brain"].ShallowCopy() as EmitterActor;
+            bloodEmitter.Activate();
+            brainEmitter.Activate();
             // Emitters are nudged toward the side the shot came from and rotated to match the
             // shooter's aim.
             if (from.Facing == ActorFacing.Right)
             {
-                emitter1.X = this.Sprite.X + 0;
-                emitter2.X = this.Sprite.X + 2;
+                bloodEmitter.X = this.Sprite.X + 0;
+                brainEmitter.X = this.Sprite.X + 2;
             }
             else
             {
-                emitter1.X = this.Sprite.X - 4;
-                emitter2.X = this.Sprite.X - 6;
+                bloodEmitter.X = this.Sprite.X - 4;
+                brainEmitter.X = this.Sprite.X - 6;
             }
-            emitter1.RotationDegrees = from.aimTool.RotationDegrees;
-            emitter2.RotationDegrees = from.aimTool.RotationDegrees;
+            bloodEmitter.RotationDegrees = from.aimTool.RotationDegrees;
+            brainEmitter.RotationDegrees = from.aimTool.RotationDegrees;
             if (with.Name == "Revolver")
                 {
-                    emitter1.Y = this.Sprite.Y - this.ShotYOffsetHead;
-                    emitter2.Y = this.Sprite.Y - this.ShotYOffsetHead;
-                    this.Scene.Layers["Actors"].Actors.Add(emitter2);
-                    emitter2.Start();
+                    bloodEmitter.Y = this.Sprite.Y - this.ShotYOffsetHead;
+                    brainEmitter.Y = this.Sprite.Y - this.ShotYOffsetHead;
+                    this.Scene.Layers["Actors"].Actors.Add(brainEmitter);
+                    brainEmitter.Start();
                 }
                 else
                 {
-                    emitter1.Y = this.Sprite.Y - this.ShotYOffsetBody;
+                    bloodEmitter.Y = this.Sprite.Y - this.ShotYOffsetBody;
                 }
-                this.Scene.Layers["Actors"].Actors.Add(emitter1);
-                emitter1.Start();
+                this.Scene.Layers["Actors"].Actors.Add(bloodEmitter);
+                bloodEmitter.Start();
             
 
 
