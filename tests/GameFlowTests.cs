@@ -8,8 +8,8 @@ using static Damage.Tests.MenuFixture;
 namespace Damage.Tests
 {
     /// <summary>
-    /// Jobs 4, 5, 6 and the counter part of 14: the game started as Program.Main starts it, on
-    /// in-memory modules, stepped frame by frame.
+    /// The game's start, intro and main menu, and the HUD's kill counter: the game started as
+    /// Program.Main starts it, on in-memory modules, stepped frame by frame.
     /// </summary>
     public class GameFlowTests
     {

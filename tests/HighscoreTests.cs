@@ -10,8 +10,8 @@ using static Damage.Tests.MenuFixture;
 namespace Damage.Tests
 {
     /// <summary>
-    /// Job 15 and the high-score table's rules. The table file goes under the application data
-    /// folder, which each test points at a temporary one (Mono follows XDG_CONFIG_HOME).
+    /// Game over, the high-score table and its rules. The table file goes under the application
+    /// data folder, which each test points at a temporary one (Mono follows XDG_CONFIG_HOME).
     /// </summary>
     [Collection("ApplicationData")]
     public class HighscoreTests : IDisposable

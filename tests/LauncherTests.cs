@@ -17,8 +17,9 @@ namespace Damage.Tests
     }
 
     /// <summary>
-    /// The launcher jobs (1, 2, 3, 16). Each test points the application data folder at a
-    /// temporary one (Mono follows XDG_CONFIG_HOME), so the user's own settings are not touched.
+    /// The launcher, its Settings dialog and the ending window. Each test points the application
+    /// data folder at a temporary one (Mono follows XDG_CONFIG_HOME), so the user's own settings
+    /// are not touched.
     /// </summary>
     [Collection("Forms")]
     public class LauncherTests : IDisposable
@@ -79,7 +80,7 @@ namespace Damage.Tests
         }
 
         [Fact]
-        public void Job1_FirstStartMakesASerialAndSavesItAndLaterStartsKeepIt()
+        public void FirstStartMakesASerialAndSavesItAndLaterStartsKeepIt()
         {
             Launcher first = Start();
             int serial = first.Settings.Serial;
@@ -95,7 +96,7 @@ namespace Damage.Tests
         }
 
         [Fact]
-        public void Job2_SettingsShowsTheValuesAndOkSavesEditsWhileCancelSavesNothing()
+        public void SettingsShowsTheValuesAndOkSavesEditsWhileCancelSavesNothing()
         {
             Launcher launcher = Start();
             int serial = launcher.Settings.Serial;
@@ -141,7 +142,7 @@ namespace Damage.Tests
         }
 
         [Fact]
-        public void Job3_CancelOrClosingTheLauncherLeavesNoSettingsButOkKeepsThem()
+        public void CancelOrClosingTheLauncherLeavesNoSettingsButOkKeepsThem()
         {
             Launcher cancelled = Start();
             Click(cancelled, "cancel");
@@ -175,7 +176,7 @@ namespace Damage.Tests
         }
 
         [Fact]
-        public void Job16_TheEndingWindowOpensOnItsOwnThreadAndItsButtonClosesIt()
+        public void TheEndingWindowOpensOnItsOwnThreadAndItsButtonClosesIt()
         {
             // Program.ThreadProc runs the window on a new thread that is not STA.
             MethodInfo threadProc = typeof(Launcher).Assembly.GetType("Damage.Program").GetMethod("ThreadProc");

@@ -7,7 +7,7 @@ using Xunit;
 namespace Damage.Tests
 {
     /// <summary>
-    /// The world jobs (7 to 15) that run through the player, each from its start through Mike
+    /// The world's jobs that run through the player, each from its start through Mike
     /// and the game's own classes, then the rules they rest on. Mike starts on tile (18, 13) of
     /// BorderRoad03, facing out.
     /// </summary>

@@ -5,7 +5,7 @@ using Xunit;
 namespace Damage.Tests
 {
     /// <summary>
-    /// Weather and scene effects (jobs 17 and 18) in the world as WorldFixture starts it, then
+    /// Weather and scene effects in the world as WorldFixture starts it, then
     /// the rules they rest on. The Lightning layer starts hidden, as in the content.
     /// </summary>
     public class WeatherTests
