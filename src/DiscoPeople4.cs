@@ -103,19 +103,17 @@ namespace Damage
                 }
                 // Each search adds 1 unit.
                 thedrug.GiveAmmo(1);
-                HudTickerScene hd = this.Ticker;
-                SpriteActor adrugs = (hd.Layers["DIcons"].Actors["3"] as SpriteActor);
                 // Shows HUD drug icon "3" once the player holds the drug.
-                adrugs.Visible = true;
+                (this.Ticker.Layers["DIcons"].Actors["3"] as SpriteActor).Visible = true;
                 to.stuff_pussydrug = false;
                 // Speeching
                 string speechin = "THERE IS HIDDEN AMOK DUST PELLETS\nIN HER PUSSY!";
                 // The text has no comma, so Split yields a one-element array.
-                string[] newlines = speechin.Split(',');
+                string[] pages = speechin.Split(',');
                 if (speechType == 3)
                 {
                     // Restarting speechCount at 0 makes the player's speech start from this line.
-                    to.speech = newlines;
+                    to.speech = pages;
                     to.speechCount = 0;
                 }
             }

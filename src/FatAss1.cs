@@ -71,9 +71,9 @@ namespace Damage
                 // Speeching
                 string speechin = "STILL WARM INSIDE!";
                 // The text has no comma, so Split yields a single line.
-                string[] newlines = speechin.Split(',');
+                string[] pages = speechin.Split(',');
 
-                to.speech = newlines;
+                to.speech = pages;
                 // Restarts the player's speech at this line.
                 to.speechCount = 0;
 

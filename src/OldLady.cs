@@ -120,14 +120,12 @@ namespace Damage
                 to.stuff_oldlady = false;
                 string speechin = "Found some drugs and money.";
                 // The text has no comma, so Split yields one line.
-                string[] newlines = speechin.Split(',');
+                string[] pages = speechin.Split(',');
 
-                    to.speech = newlines;
+                    to.speech = pages;
                     to.speechCount = 0;
-                    HudTickerScene hd = this.Ticker;
                     // Shows HUD drug icon "3".
-                    SpriteActor adrugs = (hd.Layers["DIcons"].Actors["3"] as SpriteActor);
-                    adrugs.Visible = true;
+                    (this.Ticker.Layers["DIcons"].Actors["3"] as SpriteActor).Visible = true;
             }
 
             base.GetItems(to);
@@ -140,9 +138,9 @@ namespace Damage
             {
                 string speechin = "TAKE THIS INTO YOUR ASS\nYOU OLD FUCK!";
                 // The text has no comma, so Split yields one line. by must be non-null here.
-                string[] newlines = speechin.Split(',');
+                string[] pages = speechin.Split(',');
 
-                by.speech = newlines;
+                by.speech = pages;
                 by.speechCount = 0;
             }
 			this.Sprite.Play("dies1_L");
