@@ -587,6 +587,8 @@ namespace Damage
                         // the pickup below can add ammo to it.
                         case "alcohol":
 
+                            string[] alcoholParts = data.Split(',');
+
                             bool hasalcohol = false;
 
                             foreach (Item item in this.mike.HeldItems)
@@ -621,7 +623,7 @@ namespace Damage
                                 this.mike.HeldItems.Add(this.drugItem);
                             }
 
-                            switch (data.Split(',')[0])
+                            switch (alcoholParts[0])
                             {
                                 // stuff_baralcohol is also the guard for "sexbar" under kava and
                                 // kamikaze. Whichever of the three runs first uses it up, and the
@@ -658,6 +660,8 @@ namespace Damage
 
                         case "kava":
 
+                            string[] kavaParts = data.Split(',');
+
                             bool haskava = false;
 
                             foreach (Item item in this.mike.HeldItems)
@@ -690,7 +694,7 @@ namespace Damage
                                 this.mike.HeldItems.Add(this.drugItem);
                             }
 
-                            switch (data.Split(',')[0])
+                            switch (kavaParts[0])
                             {
                                 case "sexbar":
                                     if (this.mike.stuff_baralcohol == true)
@@ -724,6 +728,8 @@ namespace Damage
 
                         case "amokdust":
 
+                            string[] amokParts = data.Split(',');
+
                             bool hasamok = false;
 
                             foreach (Item item in this.mike.HeldItems)
@@ -756,7 +762,7 @@ namespace Damage
                                 this.mike.HeldItems.Add(this.drugItem);
                             }
 
-                            switch (data.Split(',')[0])
+                            switch (amokParts[0])
                             {
                                 case "leftover2":
                                     if (this.mike.stuff_amokleftover2 == true)
@@ -791,6 +797,8 @@ namespace Damage
 
                         case "kamikaze":
 
+                            string[] kamikazeParts = data.Split(',');
+
                             bool haskamikaze = false;
 
                             foreach (Item item in this.mike.HeldItems)
@@ -823,7 +831,7 @@ namespace Damage
                                 this.mike.HeldItems.Add(this.drugItem);
                             }
 
-                            switch (data.Split(',')[0])
+                            switch (kamikazeParts[0])
                             {
                                 case "sexbar":
                                     if (this.mike.stuff_baralcohol == true)
