@@ -583,8 +583,8 @@ namespace Damage
 
                         // The four drug commands share one pattern. First they find the held item
                         // by name, creating it with 0 ammo if missing. The number keys D1 to D4
-                        // match the DIcons actors "1" to "4". drugItem stays pointed at that item so
-                        // the pickup below can add ammo to it.
+                        // match the DIcons actors "1" to "4". drugItem stays pointed at that item
+                        // so the pickup below can add ammo to it.
                         case "alcohol":
 
                             string[] alcoholParts = data.Split(',');

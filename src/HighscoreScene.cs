@@ -330,8 +330,8 @@ namespace Damage {
 			}
 
 			
-				// Everything from here to Enter indexes HighscoreList[newIndex]. These handlers only act
-				// while ready is set, and ready is set only after the table is built.
+				// Everything from here to Enter indexes HighscoreList[newIndex]. These handlers only
+				// act while ready is set, and ready is set only after the table is built.
 				if(keyboard.IsKeyPressed(Keys.Delete) && ready)
 				{
 					HighscoreList[newIndex].Name = "";

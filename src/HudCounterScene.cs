@@ -33,8 +33,8 @@ namespace Damage {
 		}
 		
 		public override void Update(UpdateState state) {
-			// pressureHistory is a bit history, one bit per update. A bit is set while kills are still
-			// pending from the Kills setter.
+			// pressureHistory is a bit history, one bit per update. A bit is set while kills are
+			// still pending from the Kills setter.
 			pressureHistory <<= 1;
 
 			if( pressurevalue != 0 ) {

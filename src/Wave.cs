@@ -28,7 +28,7 @@ namespace Damage
         }
 
         /// <summary>
-        /// Returns the next victimIndex to spawn and counts it, or null when the list is empty or every
+        /// Returns the next victim to spawn and counts it, or null when the list is empty or every
         /// entry has reached its HowManyMax. The cursor never moves back, so a finished wave keeps
         /// returning null.
         /// </summary>
